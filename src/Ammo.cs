@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Ammo : MonoBehaviour {
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+using System.Collections;
+
+public class MissileGuided : MonoBehaviour 
+{
+
+	private Transform target;
+
+	public float lifeTime;
+	public float speed;
+	
+	public float damage;
+	
+	public GameObject explosion;
+	
+	private bool follow;
+	private bool hitted;
+
+	// Use this for initialization
+	void Start () 
+	{
+		target = MoverController.Instance.transform;
+		follow = true;
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		if(!follow)
+			return;
+	 	
+	 	transform.LookAt(target);
+        transform.Translate( Vector3.forward * Time.deltaTime * speed );
+		
+	}
+
+    IEnumerator WaitAndDie()
+    {
+        yield return new WaitForSeconds(lifeTime);
+
+        Detonate();
+    }
+
+    void Detonate()
+    {
+        GameObject go = Instantiate(explosion, transform.position, transform.rotation) as GameObject;
+        ExplosionController ec = go.GetComponent<ExplosionController>();
+
+        if(ec)
+            ec.MakeExplosionCustom();
+		
+        Destroy(gameObject);
+    }
+
+
+    void OnTriggerEnter( Collider other )
+    {
+		if(hitted)
+		{
+			return;
+		}
+
+        if (other.CompareTag("DestructiveCollider"))
+        {
+            AirplaneMotion.Instance.ApplyDamage(damage);
+            hitted = true;
+        }
+
+        Detonate();
+    }
+}

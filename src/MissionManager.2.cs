@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using LitJson;
+using UnityEngine;
+
+
+public class Mission
+    {
+        public int id;
+        public string name;
+        public string description;
+        public string objective;
+        public string scene;
+        public int index;
+        public List<CWeaponTarget> weaponCounters;
+    }
+
+
+public class MissionManager
+{
+    public TextAsset missionConfig;
+
+    public List<Mission> missions;
+    public List<CPlaneStore> storeConfig;
+    public List<CWeaponStore> weaponConfig;
+    private JsonData json;
+    private List<PlaneData> planeInfo;
+    private List<WeaponData> weaponInfo;
+    private static MissionManager mInstance;
+    public static MissionManager Instance 
+	{
+		get {
+			if (mInstance ==null)
+			    mInstance = new MissionManager();
+			return mInstance;
+		}
+	}
+
+    public void setMission(Mission mission)
+    {
+        Player.Instance.currentMission = mission;
+    }
+
+    public void NewMission(int missionID)
+    {
+        Player.Instance.ResetMission(missionID);
+        Player.Instance.currentMission = missions[missionID];
+    }
+
+    public Mission GetMissionByID(int missionId)
+    {
+        foreach (Mission mission in missions)
+            if (mission.id == missionId)
+                return mission;
+
+        return null;
+    }
+
+    public Mission GetMissionByAlias(string alias)
+    {
+        int _id = Player.Instance.GetMissionID(alias);
+        Mission _m = MissionManager.Instance.GetMissionByID(_id);
+        return _m;
+    }
+
+    public CPlaneStore getPlaneStore(int index)
+    {
+        return storeConfig[index];
+    }
+
+    public CWeaponStore getWeaponStore(int index)
+    {
+        return weaponConfig[index];
+    }
+
+    public void getStoreAndConfig()
+    {
+        // Configuring weapon store and store itself
+        weaponInfo = JsonConfigMenager.LoadWeaponInfo();
+        storeConfig = new List<CPlaneStore>();
+        weaponConfig = new List<CWeaponStore>();
+        foreach (var weapons in weaponInfo)
+        {
+            CWeaponStore newWeapon = new CWeaponStore();
+            newWeapon.name = weapons.name;
+            newWeapon.price = weapons.price;
+            newWeapon.shipAmount = weapons.launchedAmount;
+            weaponConfig.Add(newWeapon);
+        }
+
+        // Configuring plane Store and plane data
+        planeInfo = JsonConfigMenager.LoadPlaneData();
+
+        foreach (var plane in planeInfo)
+        {
+            CPlaneStore newPlane = new CPlaneStore();
+            newPlane.price = plane.price;
+            newPlane.name = plane.name;
+            storeConfig.Add(newPlane);
+			Player.Instance.plane[plane.index].purchased = plane.owned;
+        }
+
+        Player.Instance.Save();
+
+    }
+	
+	MissionManager () 
+	{
+		// Init the missions
+		this.missions = new List<Mission>();
+
+        this.json = JsonMapper.ToObject(missionConfig.ToString());
+        for (int i = 0; i < json["missions"].Count; i++)
+        {
+            Mission _mission = new Mission();
+            _mission.id = (int)json["missions"][i]["id"];
+            _mission.name = (string)json["missions"][i]["name"];
+            _mission.description = (string)json["missions"][i]["description"];
+            _mission.objective = (string)json["missions"][i]["objective"];
+            _mission.scene = (string)json["missions"][i]["scene"];
+            _mission.index = (int)json["missions"][i]["level"];
+            _mission.weaponCounters = new List<CWeaponTarget>();
+            for (int j = 0; j < json["missions"][i]["weaponCounter"].Count; j++)
+            {
+                CWeaponTarget cwpTarget = new CWeaponTarget();
+                cwpTarget.weaponType = (string)json["missions"][i]["weaponCounter"][j]["weaponType"];
+                cwpTarget.requiredAmount = (int)json["missions"][i]["weaponCounter"][j]["total"];
+                cwpTarget.hitsToAnnoy = (int)json["missions"][i]["weaponCounter"][j]["hits"];
+                _mission.weaponCounters.Add(cwpTarget);
+            }
+            missions.Add(_mission);
+            
+        }
+
+		Player.Instance.CompleteMission = missions.Count;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Rocket : MonoBehaviour
+{
+	void Start () 
+	{
+	}
+	
+	void Update () 
+	{
+	}
+}
