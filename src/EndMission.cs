@@ -147,7 +147,7 @@ public class EndMission : MonoBehaviour {
 		// A lost airplane shows the ejected pilot and hides the plane. Otherwise the plane is
 		// reset to the origin at yOffset height with no rotation, so the rotating camera animation
 		// frames it.
-		if(Player.Instance.CurrentMission.lostAirplane)
+		if(Player.Instance.currentMission.lostAirplane)
 		{
 			FollowAirplane.Instance.cam1.animation.Play("cameraPilot");
 			ejectedPilot.SetActive(true);

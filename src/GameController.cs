@@ -139,7 +139,7 @@ public class GameController : MonoBehaviour
 	void Pause()
 	{
 		confirmDial.Confirm("Are you sure you want to leave mission? Deserters lose all equipment.",
-			QuitGame, Unpause);
+			QuitGame, TogglePause);
 		
 		PauseElements();
 	}

@@ -147,7 +147,7 @@ public class Hangar : MonoBehaviour {
                         takeOffBtn.CheckTouch(Input.GetTouch(0));
                 break;
                 case states.TAKEOFF:
-                         StopCoroutine("TakingOff");
+                         StopCoroutine("TakeOffAnim");
                          fade.fadeOut();
                          LeaveToMission();
                 break;    

@@ -29,7 +29,7 @@ public class BriefingMessage
 #endregion
 
 #region Mission
-public class Mission : MonoBehaviour 
+public partial class Mission : MonoBehaviour 
 {
 	public MissionType type;
 	public Difficult difficult;

@@ -3,56 +3,33 @@ using LitJson;
 using UnityEngine;
 
 
-public class Mission
+public partial class Mission
     {
-        public int id;
-        public string name;
-        public string description;
         public string objective;
-        public string scene;
         public int index;
         public List<CWeaponTarget> weaponCounters;
     }
 
 
-public class MissionManager
+public partial class MissionManager
 {
     public TextAsset missionConfig;
 
-    public List<Mission> missions;
     public List<CPlaneStore> storeConfig;
     public List<CWeaponStore> weaponConfig;
     private JsonData json;
     private List<PlaneData> planeInfo;
     private List<WeaponData> weaponInfo;
-    private static MissionManager mInstance;
-    public static MissionManager Instance 
-	{
-		get {
-			if (mInstance ==null)
-			    mInstance = new MissionManager();
-			return mInstance;
-		}
-	}
 
     public void setMission(Mission mission)
     {
-        Player.Instance.currentMission = mission;
+        Player.Instance.nextMissionID = mission.missionID;
     }
 
     public void NewMission(int missionID)
     {
         Player.Instance.ResetMission(missionID);
-        Player.Instance.currentMission = missions[missionID];
-    }
-
-    public Mission GetMissionByID(int missionId)
-    {
-        foreach (Mission mission in missions)
-            if (mission.id == missionId)
-                return mission;
-
-        return null;
+        Player.Instance.nextMissionID = missions[missionID].missionID;
     }
 
     public Mission GetMissionByAlias(string alias)
@@ -103,7 +80,7 @@ public class MissionManager
 
     }
 	
-	MissionManager () 
+	void LoadMissionConfig () 
 	{
 		// Init the missions
 		this.missions = new List<Mission>();
@@ -112,8 +89,8 @@ public class MissionManager
         for (int i = 0; i < json["missions"].Count; i++)
         {
             Mission _mission = new Mission();
-            _mission.id = (int)json["missions"][i]["id"];
-            _mission.name = (string)json["missions"][i]["name"];
+            _mission.missionID = (int)json["missions"][i]["id"];
+            _mission.missionName = (string)json["missions"][i]["name"];
             _mission.description = (string)json["missions"][i]["description"];
             _mission.objective = (string)json["missions"][i]["objective"];
             _mission.scene = (string)json["missions"][i]["scene"];

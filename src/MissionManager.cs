@@ -7,7 +7,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class MissionManager : MonoBehaviour
+public partial class MissionManager : MonoBehaviour
 {
     #region VARIABLES
     private static MissionManager instance;
@@ -32,6 +32,7 @@ public class MissionManager : MonoBehaviour
     {
         if (instance != null) Destroy(this.gameObject);
         instance = this;
+        if (missionConfig != null) LoadMissionConfig();
 
         // This runs in Awake, so missionIndex must already be set and missions must hold at least
         // missionIndex + 1 entries.

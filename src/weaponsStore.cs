@@ -520,7 +520,7 @@ public class WeaponsStore : MonoBehaviour
 					if(weapons[i].amount < weapons[i].maxAmount && weapons[i].price <= player.Score)
 					{
                         weapons[i].amount++;
-                        player.Score += weapons[i].price;
+                        player.Score -= weapons[i].price;
 					}
 				}	
 			}
@@ -558,7 +558,7 @@ public class WeaponsStore : MonoBehaviour
 	{		
         weapons[selectedIndx].amount++;
 		
-        Player.Instance.Score += weapons[selectedIndx].price;
+        Player.Instance.Score -= weapons[selectedIndx].price;
 		AirplaneStore.Instance.UpdatePlayerMoney();
 		amntTxt.text = weapons[selectedIndx].amount.ToString("00") + " / " + weapons[selectedIndx].maxAmount.ToString("00");
 		wpnTexts[selectedIndx].text = amntTxt.text;
