@@ -70,12 +70,12 @@ public class AirplaneMenuSelection : MonoBehaviour {
         horizontalLayout.setSize(organizedRct.width, organizedRct.height);
         horizontalLayout.position = new Vector3(organizedRct.x, -organizedRct.y, 0);
         horizontalLayout.alignMode = UIAbstractContainer.UIContainerAlignMode.Center;
-        horizontalLayout.verticalAlignMode = UIAbstractContainer.UIContainerVerticalAlignMode.Center;
+        horizontalLayout.verticalAlignMode = UIAbstractContainer.UIContainerVerticalAlignMode.Middle;
         horizontalLayout.allowTouchBeganWhenMovedOver = false;
 
 
         UIText text = new UIText(textToolkit, "Arimo", "Arimo_0.png");
-        text.wrapMode = UITextLineWrapMode.WordWrap;
+        text.wrapMode = UITextLineWrapMode.MinimumLength;
         text.lineWrapWidth = btnDimension - btnDimension * 0.1f;
         text.alignMode = UITextAlignMode.Center;
 

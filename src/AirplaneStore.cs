@@ -266,11 +266,11 @@ public class AirplaneStore : MonoBehaviour {
 		descriptionPos = descriptionSpt.position;
 
 		uiText = new UIText(toolkitText, "Arimo","Arimo_0.png");
-		uiText.wrapMode = UITextLineWrapMode.aslongasfit;
+		uiText.wrapMode = UITextLineWrapMode.MinimumLength;
 		uiText.lineWrapWidth = descriptTextProp.width;
 		
 		descriptionTxt = uiText.addTextInstance(string.Empty, (int)descriptTextProp.x, (int)descriptTextProp.y, descriptTextProp.height*0.0038f);
-		descriptionTxt.verticalAlignMode = UITextVerticalAlignMode.top;
+		descriptionTxt.verticalAlignMode = UITextVerticalAlignMode.Top;
 		descriptionTxt.zIndex = -10;
 		descriptionTxt.parentUIObject = descriptionSpt;
 		descriptionTxt.positionCenter();
@@ -298,8 +298,8 @@ public class AirplaneStore : MonoBehaviour {
 		
 		priceText = uiText.addTextInstance(string.Empty, (int)priceTxtRct.x, (int)priceTxtRct.y, priceTxtRct.width*0.004f);
 		priceText.zIndex = -10;
-		priceText.alignMode = UITextAlignMode.center;
-		priceText.verticalAlignMode = UITextVerticalAlignMode.top;
+		priceText.alignMode = UITextAlignMode.Center;
+		priceText.verticalAlignMode = UITextVerticalAlignMode.Top;
 		priceText.parentUIObject = priceSpt;
 		priceText.positionCenter();
 		priceText.hidden = true;
@@ -307,7 +307,7 @@ public class AirplaneStore : MonoBehaviour {
 		///Info related
 
 		UIText infoText = new UIText(toolkitText, "Arimo","Arimo_0.png");
-		infoText.wrapMode = UITextLineWrapMode.none;
+		infoText.wrapMode = UITextLineWrapMode.None;
 		
 		//"Fake" Info Sprite to pass the Anim of showing the text
 		infoSpt = airplaneIcons.addSprite("statsbg.png", (int)infoRct.x, (int)infoRct.y);
@@ -318,8 +318,8 @@ public class AirplaneStore : MonoBehaviour {
 		
 		//Real info
 		infoTxt = infoText.addTextInstance(string.Empty, 0, 0, infoTextProp.width*0.0032f);
-		infoTxt.alignMode = UITextAlignMode.left;
-		infoTxt.verticalAlignMode = UITextVerticalAlignMode.top;
+		infoTxt.alignMode = UITextAlignMode.Left;
+		infoTxt.verticalAlignMode = UITextVerticalAlignMode.Top;
 		infoTxt.hidden = true;
 		infoTxt.zIndex = -10;
 		infoTxt.parentUIObject = infoSpt;

@@ -70,7 +70,7 @@ public class AvatarPlayback : MonoBehaviour
 		
 		//Text
 		uiText=new UIText(uiToolkitText,"Arimo","Arimo_0.png");
-			uiText.wrapMode=UITextLineWrapMode.MaxWidth;
+			uiText.wrapMode=UITextLineWrapMode.MinimumLength;
 			uiText.lineWrapWidth=textRct.width-(textRct.width*0.15f);
 		
 		text=uiText.addTextInstance("00",(int)(textRct.x+(textRct.x*0.08f)),(int)(textRct.y+(textRct.y*0.15f)),

@@ -93,7 +93,7 @@ public class BriefingScreen : MonoBehaviour
 		
 		UIText utxt = new UIText(toolkitText, "Arimo", "Arimo_0.png");
 		
-		utxt.wrapMode = UITextLineWrapMode.UIWrapOnWhitespaces;
+		utxt.wrapMode = UITextLineWrapMode.MinimumLength;
 		
 		utxt.lineWrapWidth = (float)msgPosRct.width;
 		msgTxt = utxt.addTextInstance(" teste ", (int)msgPosRct.x, (int)msgPosRct.y, msgPosRct.height * .0035f );

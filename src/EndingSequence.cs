@@ -82,7 +82,7 @@ public class EndingSequence : MonoBehaviour {
 
 		UIText uiText = new UIText(UIManager.Instance.uiText, "Arimo", "Arimo_0.png");
         uiText.alignMode = UITextAlignMode.Left;      
-		uiText.wrapMode = UITextLineWrapMode.Line;
+		uiText.wrapMode = UITextLineWrapMode.MinimumLength;
 		uiText.lineWrapWidth = textAreaProp.width;
 		
 		// Text sizes scale with the pixel width of the text area.

@@ -260,7 +260,7 @@ public class EnemyLabel : MonoBehaviour
         while (i != index) {
             EnemyAI enemyAI = visibleEnemies[i].GetComponent<EnemyAI>();
             if (enemyAI.type == AirplaneCombat.Instance.CurrentMissile.targetType || 
-				AirplaneCombat.Instance.CurrentMissile.targetType == EnemyAIType.NONE) {
+				AirplaneCombat.Instance.CurrentMissile.targetType == TargetType.NONE) {
                 SetTarget(visibleEnemies[i]);
                 break;
             }
@@ -286,7 +286,7 @@ public class EnemyLabel : MonoBehaviour
         while (i != index) {
             EnemyAI enemyAI = visibleEnemies[i].GetComponent<EnemyAI>();
             if (enemyAI.type == AirplaneCombat.Instance.CurrentMissile.targetType ||
-                AirplaneCombat.Instance.CurrentMissile.targetType == EnemyAIType.NONE) {
+                AirplaneCombat.Instance.CurrentMissile.targetType == TargetType.NONE) {
                 SetTarget(visibleEnemies[i]);
                 break;
             }
@@ -300,7 +300,7 @@ public class EnemyLabel : MonoBehaviour
         foreach (GameObject tgt in this.visibleEnemies)
         {
             if (tgt.GetComponent<EnemyAI>().type != AirplaneCombat.Instance.CurrentMissile.targetType &&
-				AirplaneCombat.Instance.CurrentMissile.targetType != EnemyAIType.NONE) continue;
+				AirplaneCombat.Instance.CurrentMissile.targetType != TargetType.NONE) continue;
             // Distance is taken from this label's own transform, not from the airplane as in
             // ClosestEnemy. On a tie the first one found wins, which is the better-sorted one.
             float dots = Vector3.Distance(this.transform.position, tgt.transform.position);

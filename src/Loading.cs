@@ -45,10 +45,10 @@ public class Loading : MonoBehaviour
 		
 		UIText _utext = new UIText(UIManager.Instance.uiText, "Arimo", "Arimo_0.png");
 		
-		_utext.alignMode = UITextAlignMode.CENTER;
-		_utext.wrapMode = UITextLineWrapMode.WRAP;
+		_utext.alignMode = UITextAlignMode.Center;
+		_utext.wrapMode = UITextLineWrapMode.MinimumLength;
 		_utext.lineWrapWidth = msgPos.width - msgPos.width * 0.1f;
-		_utext.verticalAlignMode = UITextVerticalAlignMode.BOTTOM;
+		_utext.verticalAlignMode = UITextVerticalAlignMode.Bottom;
 		
 		text = _utext.addTextInstance(" ",0, 0, msgPos.height * 0.0045f);
 		text.parentUIObject = textBg;

@@ -55,10 +55,10 @@ public class UIManager : MonoBehaviour
 		if (enemyText == null)
 		{
 			enemyText = new UIText(uiText,"Arimo", "Arimo_0.png");
-			enemyText.wrapMode = UITextLineWrapMode.HorizontalRect;
+			enemyText.wrapMode = UITextLineWrapMode.MinimumLength;
             // The wrap width keeps 94% of the given width, so w = 200 gives 188.
             enemyText.lineWrapWidth = w - (w * 0.06f);
-            enemyTextInstance = enemyText.addTextInstance("00", x, y, h * 0.035f, -1, enemyNameColor, UITextAlignMode.RIGHT, UITextVerticalAlignMode.MIDDLE);
+            enemyTextInstance = enemyText.addTextInstance("00", x, y, h * 0.035f, -1, enemyNameColor, UITextAlignMode.Right, UITextVerticalAlignMode.Middle);
             enemyTextInstance.hidden = true;
         }
 
