@@ -131,7 +131,9 @@ namespace UnityEngine
 			}
 			if (type.IsSerializable)
 			{
-				object dst = Activator.CreateInstance(type, true);
+				object dst = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+					? Activator.CreateInstance(type, true)
+					: System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 				for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(Fields))
 						if (!f.IsLiteral && Serialized(f)) f.SetValue(dst, Copy(f.GetValue(value), map, false));

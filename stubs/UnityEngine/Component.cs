@@ -68,6 +68,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started, enableSent;
+		internal int liveFromFrame;     // enabled or activated mid-frame: updates begin next frame
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{

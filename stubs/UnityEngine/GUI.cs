@@ -104,7 +104,12 @@ namespace UnityEngine
 		public static Color color = Color.white;
 		public static int depth { get; set; }
 		public static bool enabled = true;
-		public static GUISkin skin { get; set; }
+		static GUISkin skinField;
+		public static GUISkin skin
+		{
+			get { return skinField; }
+			set { skinField = ReferenceEquals(value, null) ? defaultSkin : value; }
+		}
 
 		internal static void QueueTyped(string text) { typed = (typed ?? "") + text; }
 

@@ -20,7 +20,8 @@ namespace UnityEngine
 		static TouchPhase phase;
 		static bool touchThisFrame, mouseDown, mouseUp;
 
-		public static Vector3 acceleration { get; internal set; }
+		static Vector3 accelerationField = new Vector3(0f, -1f, 0f);
+		public static Vector3 acceleration { get { return accelerationField; } internal set { accelerationField = value; } }
 
 		internal static void QueueKey(KeyCode key, bool down) { pending.Add(new KeyValuePair<object, bool>(key, down)); }
 		internal static void QueueButton(string name, bool down) { pending.Add(new KeyValuePair<object, bool>(name, down)); }

@@ -60,6 +60,7 @@ namespace UnityEngine
 				if (mb.enabled && !mb.enableSent && go.activeInHierarchy)
 				{
 					mb.enableSent = true;
+					mb.liveFromFrame = LiveFrom();
 					Messages.Engine(mb, "OnEnable", null);
 				}
 			}
@@ -112,6 +113,7 @@ namespace UnityEngine
 			if (b.enabled && mb.awoken && !mb.enableSent && b.gameObject.activeInHierarchy)
 			{
 				mb.enableSent = true;
+				mb.liveFromFrame = LiveFrom();
 				Messages.Engine(mb, "OnEnable", null);
 			}
 			else if (!b.enabled && mb.enableSent)
@@ -120,6 +122,11 @@ namespace UnityEngine
 				Messages.Engine(mb, "OnDisable", null);
 			}
 		}
+
+		internal static bool inFrame;
+
+		// A script enabled during a frame gets its first Start/Update/OnGUI the frame after.
+		static int LiveFrom() { return inFrame ? Time.frameCount + 1 : 0; }
 
 		static List<GameObject> Hierarchy(GameObject go)
 		{
@@ -233,6 +240,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			EngineHost.drawn.Clear();
+			inFrame = true;
 			Time.BeginFrame();
 			Input.BeginFrame();
 
@@ -266,6 +274,7 @@ namespace UnityEngine
 			Scheduler.Resume(Coroutine.Wait.EndOfFrame);
 			ProcessDestroys();
 			Input.EndFrame();
+			inFrame = false;
 			if (pendingLevel != null) LoadNow(pendingLevel);
 		}
 
@@ -278,7 +287,8 @@ namespace UnityEngine
 				foreach (Component c in go.components.ToArray())
 				{
 					MonoBehaviour mb = c as MonoBehaviour;
-					if (ReferenceEquals(mb, null) || mb.destroyed || !mb.enabled || !mb.awoken || (startedOnly && !mb.started)) continue;
+					if (ReferenceEquals(mb, null) || mb.destroyed || !mb.enabled || !mb.awoken || mb.liveFromFrame > Time.frameCount) continue;
+					if (startedOnly && !mb.started) continue;
 					if (!go.activeInHierarchy) break;
 					fn(mb);
 				}
