@@ -1,5 +1,6 @@
 // Stand-in for Unity's Physics, done plainly: rigidbodies move each fixed step, colliders are spheres
-// around their shapes for trigger/collision Enter, Stay and Exit and for the ray and overlap queries.
+// around their shapes for trigger/collision Enter, Stay and Exit (except between layers the
+// collision matrix ignores) and for the ray and overlap queries.
 using System;
 using System.Collections.Generic;
 
@@ -13,6 +14,33 @@ namespace UnityEngine
 		{
 			get { return gravityField; }
 			set { gravityField = value; }
+		}
+
+		// The layer collision matrix of the project's physics settings: bit j of ignored[i] set
+		// means layers i and j neither collide nor trigger (queries are not affected).
+		static readonly int[] ignored = new int[32];
+
+		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+		{
+			if (layer1 < 0 || layer1 >= 32 || layer2 < 0 || layer2 >= 32) return;
+			if (ignore)
+			{
+				ignored[layer1] |= 1 << layer2;
+				ignored[layer2] |= 1 << layer1;
+			}
+			else
+			{
+				ignored[layer1] &= ~(1 << layer2);
+				ignored[layer2] &= ~(1 << layer1);
+			}
+		}
+
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
+		{
+			if (layer1 < 0 || layer1 >= 32 || layer2 < 0 || layer2 >= 32) return false;
+			return (ignored[layer1] & (1 << layer2)) != 0;
 		}
 
 		// The pairs that touched at the last step, in the order they began.
@@ -80,6 +108,7 @@ namespace UnityEngine
 					Rigidbody ba = bodies[i], bb = bodies[j];
 					if (ReferenceEquals(ba, null) && ReferenceEquals(bb, null)) continue;
 					if (ReferenceEquals(ba, bb)) continue;
+					if (GetIgnoreLayerCollision(live[i].gameObject.layer, live[j].gameObject.layer)) continue;
 					bool trigger = live[i].isTrigger || live[j].isTrigger;
 					// Solid colliders report collisions only when one of them is a moving (non-kinematic) body.
 					if (!trigger && !Moving(ba) && !Moving(bb)) continue;
