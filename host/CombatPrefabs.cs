@@ -208,7 +208,7 @@ public static class CombatPrefabs
 		ec.camObj = Make.Obj("Cam", cam);
 		ec.camObj.transform.localPosition = new Vector3(0, 5, -40);
 		Camera c = ec.camObj.AddComponent<Camera>();
-		c.pixelRect = new Rect(150, 560, 200, 150);
+		c.pixelRect = new Rect(150, 320, 200, 150);
 		c.enabled = false;
 		return go;
 	}
@@ -308,7 +308,7 @@ public static class CombatPrefabs
 		b.type = TargetType.GROUND;
 		b.reward = 200;
 		b.controller = go.GetComponentInChildren<EnemyController>();
-		Hits<MissionTarget>(go, 500).isMissionTarget = true;
+		Hits<MissionTarget>(go, 300).isMissionTarget = true;
 		ShipSink sink = go.AddComponent<ShipSink>();
 		sink.baseMesh = go.transform.Find("Model").gameObject;
 		Make.Anim(sink.baseMesh, "sink", 4f);

@@ -11,7 +11,7 @@ public static class MissionScenes
 	{
 		Build("Mission1", new Vector3(0, 500, 0), delegate(Mission m, GameObject missions)
 		{
-			Place(CombatPrefabs.Fighter, "Fighter", new Vector3(0, 520, 3000), 180);
+			Place(CombatPrefabs.Fighter, "Fighter", new Vector3(0, 500, 3000), 180);
 			Place(CombatPrefabs.Fighter, "Wingman", new Vector3(400, 600, 2700), 180);
 		});
 	}
@@ -127,8 +127,8 @@ public static class MissionScenes
 	}
 
 	// Everything a mission scene holds besides its own world, in the order the scripts need to
-	// start: the plane before the HUD that reads it, the HUD before the compass, the enemies
-	// before GameController counts them.
+	// start: the plane and its weapons, the game controller that adds the profile's ammo to them,
+	// then the HUD that shows them, and the HUD before the compass.
 	static void Build(string scene, Vector3 start, Action<Mission, GameObject> content)
 	{
 		Catalogue.MissionSpec spec = Catalogue.MissionByScene(scene);
@@ -198,6 +198,9 @@ public static class MissionScenes
 		combat.noAmmo = Make.Clip("no_ammo", 0.3f);
 		combat.missiles = new CAmmoContainer[0];
 		player.AddComponent<MachineGun>().fireRate = 20;
+		// Started after the plane's weapons and before the HUD, so that the HUD counts the
+		// profile's ammo it merges into them.
+		GameController game = Make.Obj("GameController").AddComponent<GameController>();
 
 		GameObject rig = Make.Obj("CameraRig", start);
 		FollowAirplane follow = rig.AddComponent<FollowAirplane>();
@@ -268,7 +271,7 @@ public static class MissionScenes
 		LockTarget locker = Make.Obj("LockTarget").AddComponent<LockTarget>();
 		locker.maxDist = 3000;
 		locker.maxAngle = 60;
-		locker.lockAngle = 30;
+		locker.lockAngle = 40;
 		locker.lockTime = 0.7f;
 		GameObject poolObj = Make.Obj("AmmoPool");
 		poolObj.AddComponent<AudioSource>();
@@ -333,7 +336,7 @@ public static class MissionScenes
 		areaObj.layer = CombatPrefabs.Zones;
 		SphereCollider areaSphere = areaObj.AddComponent<SphereCollider>();
 		areaSphere.isTrigger = true;
-		areaSphere.radius = 3000;
+		areaSphere.radius = 4000;
 		AudioSource alarm = areaObj.AddComponent<AudioSource>();
 		alarm.clip = Make.Clip("alarm", 1f);
 		alarm.loop = true;
@@ -355,7 +358,6 @@ public static class MissionScenes
 		manager.missionIndex = 0;
 		content(mission, missions);
 
-		GameController game = Make.Obj("GameController").AddComponent<GameController>();
 		game.confirmDial = dialog;
 		game.music = music;
 		game.adjustAccel = calib;
