@@ -11,8 +11,8 @@ public static class MissionScenes
 	{
 		Build("Mission1", new Vector3(0, 500, 0), delegate(Mission m, GameObject missions)
 		{
-			Place(CombatPrefabs.Fighter, "Fighter", new Vector3(0, 500, 3000), 180);
-			Place(CombatPrefabs.Fighter, "Wingman", new Vector3(400, 600, 2700), 180);
+			Place(CombatPrefabs.Fighter, "Fighter", new Vector3(0, 500, 2600), 180);
+			Place(CombatPrefabs.Fighter, "Wingman", new Vector3(500, 600, 2600), 0);
 		});
 	}
 
