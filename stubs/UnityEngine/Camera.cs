@@ -1,5 +1,5 @@
 // Stand-in for Unity's Camera: a perspective projection (screen origin bottom-left, z = distance along
-// forward), Camera.main, and OnBecameVisible/OnBecameInvisible for what Camera.main sees.
+// forward), Camera.main, OnBecameVisible/OnBecameInvisible for what Camera.main sees, and what it draws.
 using System;
 using System.Collections.Generic;
 
@@ -135,6 +135,26 @@ namespace UnityEngine
 				if (!go.destroyed && go.activeInHierarchy) Messages.Send(go, "OnBecameInvisible", null);
 			foreach (GameObject go in became)
 				if (!go.destroyed) Messages.Send(go, "OnBecameVisible", null);
+		}
+
+		// What Camera.main draws of the visible objects, for the screen print, at the point each
+		// object projects to (GUI pixels from the top-left): a TextMesh's text, else the renderer's
+		// texture (its material's name when it has none).
+		internal static void Draw()
+		{
+			Camera cam = main;
+			if (ReferenceEquals(cam, null)) return;
+			foreach (GameObject go in Runtime.SceneObjects())
+			{
+				if (go.destroyed || !go.activeInHierarchy || !visible.Contains(go)) continue;
+				Vector3 p = cam.WorldToScreenPoint(go.transform.position);
+				string at = (int)Math.Round(p.x) + "," + (int)Math.Round(Screen.height - p.y);
+				TextMesh text = go.GetComponent<TextMesh>();
+				Material m = go.GetComponent<Renderer>().material;
+				if (!ReferenceEquals(text, null)) EngineHost.Draw("mesh-text " + GUI.Quote(text.text) + " " + at);
+				else if (!ReferenceEquals(m, null))
+					EngineHost.Draw("mesh " + (ReferenceEquals(m.mainTexture, null) ? m.name : m.mainTexture.name) + " " + at);
+			}
 		}
 
 		static bool HasEnabledRenderer(GameObject go)

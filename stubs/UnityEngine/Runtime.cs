@@ -268,6 +268,7 @@ namespace UnityEngine
 			Animation.Tick();
 			Camera.UpdateVisibility();
 			ForEachScript(mb => Messages.Engine(mb, "LateUpdate", null), true);
+			Camera.Draw();
 
 			GUI.RunFrame();
 
