@@ -62,9 +62,11 @@ public static class MissionScene
 		Vector2 p = spots[i];
 		GameObject spot = At("Spot_" + i, earth, p.x, p.y, -(float)System.Math.Sqrt(Radius * Radius - p.x * p.x - p.y * p.y));
 		MissionInfo info = spot.AddComponent<MissionInfo>();
-		info.spotRend = spot.AddComponent<MeshRenderer>();
+		// The marker alone takes the badge's size, not the spot's dialog.
+		GameObject marker = At("Marker", spot, 0, 0, 0);
+		info.spotRend = marker.AddComponent<MeshRenderer>();
 		info.spotRend.material = Mat("spot");
-		info.renderHide = spot.AddComponent<HideWhenInvisible>();
+		info.renderHide = marker.AddComponent<HideWhenInvisible>();
 		info.mapSpot = Button(spot, 0.12f, 0.12f);
 		info.progressTxt = Text("Progress", spot, 0, -0.12f);
 
