@@ -6,7 +6,7 @@ public static class TitleScene
 {
 	static TouchButton Touch(string name) { return new TouchButton(new Rect(), Make.Tex(name), Make.Tex(name + "_pressed")); }
 
-	// The confirm dialog every screen shares; its YES/NO sit below the live controls.
+	// The confirm dialog every screen shares: a strip along the bottom, below every live control.
 	public static ConfirmDialog Dialog()
 	{
 		ConfirmDialog d = Make.Obj("Dialog").AddComponent<ConfirmDialog>();
@@ -14,8 +14,8 @@ public static class TitleScene
 		d.labelStyle = Make.Style();
 		d.textPropSize = 0.04f;
 		d.backGround = Make.Tex("dialog_bg");
-		d.bgProp = Make.Pct(20, 55, 60, 44);
-		d.msgProp = Make.Pct(22, 58, 56, 25);
+		d.bgProp = Make.Pct(20, 72, 60, 27);
+		d.msgProp = Make.Pct(22, 73, 56, 12);
 		d.yesProp = Make.Pct(25, 86, 20, 10);
 		d.noProp = Make.Pct(55, 86, 20, 10);
 		return d;
@@ -39,7 +39,7 @@ public static class TitleScene
 	{
 		FadeInOut f = camera.AddComponent<FadeInOut>();
 		f.fadeOutTexture = Make.Tex("black");
-		f.fadeSpeed = 0.3f;
+		f.fadeSpeed = 1f; // a fade a second (the fade steps once a GUI pass)
 		f.drawDepth = -1000;
 		f.fadeOnStart = true;
 		return f;
@@ -64,14 +64,13 @@ public static class TitleScene
 		music.AddComponent<MusicController>();
 	}
 
-	public static ProfileScreen Profiles(ChooseController choose, TitleScreen title, FadeInOut fade, ConfirmDialog dialog)
+	// The profile list (disabled until shown); Build hands it the controller choice and the dialog.
+	public static ProfileScreen Profiles(TitleScreen title, FadeInOut fade)
 	{
 		ProfileScreen p = Make.Obj("Profiles").AddComponent<ProfileScreen>();
 		p.enabled = false;
-		p.chooseControl = choose;
 		p.menu = title;
 		p.fade = fade;
-		p.confirmDial = dialog;
 		p.backGround = Make.Tex("profiles_bg");
 		p.loadBG = Make.Tex("loading_bg");
 		p.profileImg = Make.Tex("profile");
@@ -83,18 +82,21 @@ public static class TitleScene
 		p.backStyle = Make.Style();
 		p.loadStyle = Make.Style();
 		p.textStyle = Make.Style();
-		p.btnAreaProp = Make.Pct(20, 15, 60, 70);
+		p.btnAreaProp = Make.Pct(20, 12, 60, 60);
 		p.btnSpacing = 5;
-		p.delBtnProp = Make.Pct(83, 20, 0, 60);
-		p.imgProp = new Rect(0.025f, 0.1f, 0, 0.8f);
-		p.textProp = new Rect(0.25f, 0.1f, 2.2f, 0.8f);
+		// The delete square's x counts from the screen's edge in row widths, the image's and the
+		// caption's from the row's x in row x's (ProfileScreen.SetupButtons): 713, 220 and 362 px.
+		p.delBtnProp = Make.Pct(116, 20, 0, 60);
+		p.imgProp = new Rect(0.073f, 0.1f, 0, 0.8f);
+		p.textProp = new Rect(0.766f, 0.1f, 2.2f, 0.8f);
 		p.backBtnProp = Make.Pct(2, 2, 0, 10);
 		p.fontSizeProp = 0.035f;
 		p.loadFontProp = 0.04f;
 		return p;
 	}
 
-	public static ChooseController Choose(OptionScreen options, AdjustAccelerometer calib)
+	// The touch/accelerometer choice; its options and calibration references are never used.
+	public static ChooseController Choose()
 	{
 		ChooseController c = Make.Obj("Choose").AddComponent<ChooseController>();
 		c.backgroud = Make.Tex("choose_bg");
@@ -109,8 +111,6 @@ public static class TitleScene
 		c.msg = "Choose your controls";
 		c.touchBtn = Touch("ctrl_touch");
 		c.accelBtn = Touch("ctrl_accel");
-		c.options = options;
-		c.adjustAccel = calib;
 		return c;
 	}
 
@@ -134,9 +134,6 @@ public static class TitleScene
 		logo.title = title;
 
 		options.enabled = false;
-		ConfirmDialog dialog;
-		AdjustAccelerometer calib;
-		ChooseController choose;
 		title.backGround = Make.Tex("title_bg");
 		title.options = options;
 		title.about = about;
@@ -171,11 +168,16 @@ public static class TitleScene
 		about.btnStyle = Make.Style();
 		about.backBtn = Touch("about_back");
 
-		dialog = Dialog();
-		calib = Calibration();
-		choose = Choose(options, calib);
-		ProfileScreen profiles = Profiles(choose, title, fade, dialog);
+		// Created after the screens, so the dialog and the calibration draw over them.
+		ProfileScreen profiles = Profiles(title, fade);
+		ChooseController choose = Choose();
+		ConfirmDialog dialog = Dialog();
+		AdjustAccelerometer calib = Calibration();
 		title.profileScr = profiles;
+		profiles.chooseControl = choose;
+		profiles.confirmDial = dialog;
+		choose.options = options;
+		choose.adjustAccel = calib;
 
 		options.titleScreen = title;
 		options.fade = fade;
@@ -209,8 +211,8 @@ public static class TitleScene
 		options.inverCtrProp = Make.Pct(45, 50, 0, 9);
 		options.resetProfProp = Make.Pct(57, 50, 0, 9);
 		options.backProp = Make.Pct(2, 86, 0, 12);
-		options.contrSensBGProp = Make.Pct(10, 72, 80, 10);
-		options.controlSliderProp = Make.Pct(15, 74, 70, 6);
+		options.contrSensBGProp = Make.Pct(10, 60, 80, 10);
+		options.controlSliderProp = Make.Pct(15, 62, 70, 6);
 		options.r_major = 1;
 
 		Make.Obj("GameInput").AddComponent<GameInput>();
