@@ -2,8 +2,9 @@
  * The game's settings, one instance for the whole run. It is made on first use and then reads the
  * saved sound, music, clouds, inverted pitch, sensitivity and control scheme from PlayerPrefs
  * (sound, music and clouds on, no inversion, sensitivity 1 and the touch pad when nothing is saved
- * yet); Save writes them back. The cheats, the music track counter and the ammo bought for the
- * next mission live only as long as the run.
+ * yet), and mutes the listener when sound is off, as the options screen does; Save writes them
+ * back. The cheats, the music track counter and the ammo bought for the next mission live only as
+ * long as the run.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -97,6 +98,7 @@ public class StateKeeper
 		invertY = PlayerPrefs.GetInt(InvertYKey, 0) == 1;
 		sensitivity = PlayerPrefs.GetFloat(SensitivityKey, 1.0f);
 		mmControl = (MovementControl)PlayerPrefs.GetInt(ControlKey, (int)MovementControl.TouchPad);
+		AudioListener.volume = soundOn ? 1.0f : 0;
 	}
 
 	public void Save()
