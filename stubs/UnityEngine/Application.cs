@@ -24,8 +24,10 @@ namespace UnityEngine
 
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
+			// Loads in the background: the old scene runs and draws one more frame first.
 			AsyncOperation op = new AsyncOperation();
 			Runtime.pendingAsync = op;
+			Runtime.asyncFrame = Time.frameCount;
 			Runtime.RequestLoad(levelName);
 			return op;
 		}

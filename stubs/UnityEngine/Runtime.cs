@@ -13,6 +13,7 @@ namespace UnityEngine
 		static readonly List<GameObject> builtWhileDeferred = new List<GameObject>();
 		internal static string pendingLevel;
 		internal static AsyncOperation pendingAsync;
+		internal static int asyncFrame;
 
 		public static IEnumerable<GameObject> SceneObjects() { return scene.ToArray(); }
 
@@ -275,7 +276,7 @@ namespace UnityEngine
 			ProcessDestroys();
 			Input.EndFrame();
 			inFrame = false;
-			if (pendingLevel != null) LoadNow(pendingLevel);
+			if (pendingLevel != null && (pendingAsync == null || Time.frameCount > asyncFrame)) LoadNow(pendingLevel);
 		}
 
 		// Calls fn on each live script, enabled on an active object.
