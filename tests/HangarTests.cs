@@ -9,7 +9,7 @@ using Xunit;
 public class HangarTests
 {
 	// Title: logo, Start, the first profile, touch controls: the mission map.
-	static readonly string[] ToMap = { "wait 8", "tap 281 614", "wait 1", "tap 300 218", "wait 1", "tap 640 423", "wait 2" };
+	static readonly string[] ToMap = { "wait 5", "tap 282 614", "wait 0.3", "tap 400 180", "wait 0.3", "tap 640 423", "wait 2" };
 	// Map: mission 1's spot, its select button; hangar: the briefing skipped in its three stages.
 	static readonly string[] ToStore = { "tap 512 384", "wait 2", "tap 410 435", "wait 2", "tap 968 54", "tap 968 54", "tap 968 54", "wait 1" };
 	const string Buy = "tap 512 675", Back = "tap 56 54", TakeOff = "tap 939 660", Add = "tap 900 199", Remove = "tap 900 568";
