@@ -78,9 +78,6 @@ public static class HangarScene
 		hangar.confMsgStl = Make.Style();
 		hangar.fontProp = 0.03f;
 
-		store.lockedTex = Make.Tex("locked");
-		store.selectedTex = Make.Tex("selected");
-		store.selectTex = Make.Tex("select");
 		store.planeIcnProp = Make.Pct(10, 60, 80, 20);
 		store.numButtns = 4;
 		store.btnSpacing = 0.05f;
@@ -90,11 +87,6 @@ public static class HangarScene
 		store.backProp = Make.Pct(1, 1, 12, 12);
 		store.moneyProp = Make.Pct(70, 1, 29, 10);
 		store.moneyTxtRct = Make.Pct(72, 3, 25, 6);
-		store.descriptStl = Make.Style();
-		store.infoStl = Make.Style();
-		store.priceStl = Make.Style();
-		store.centerMsgProp = Make.Pct(30, 40, 40, 10);
-		store.centerArrowProp = Make.Pct(45, 52, 10, 10);
 		store.descriptProp = Make.Pct(1, 14, 30, 26);
 		store.descriptTextProp = Make.Pct(2, 16, 28, 22);
 		store.infoProp = Make.Pct(69, 14, 30, 26);
@@ -125,19 +117,13 @@ public static class HangarScene
 		for (int i = 0; i < weapons.wpnMdls.Length; i++)
 			weapons.wpnMdls[i] = Make.Obj(Catalogue.WeaponNames[i] + " model", new Vector3(0, -20, 0));
 		weapons.planeIcnProp = Make.Pct(5, 62, 70, 16);
-		weapons.numButtns = 5;
 		weapons.weaponAreaProp = Make.Pct(78, 20, 20, 60);
 		weapons.weaponBGProp = Make.Pct(5, 15, 40, 40);
-		weapons.weaponBGTex = Make.Tex("weapon_bg");
 		weapons.wpnAddProp = Make.Pct(0, 0, 100, 20);
 		weapons.wpnRmvProp = Make.Pct(0, 80, 100, 20);
-		weapons.infAmntStl = Make.Style();
-		weapons.btnAmntStl = Make.Style();
 		weapons.backTex = Make.Tex("back");
 		weapons.backPressTex = Make.Tex("back_pressed");
 		weapons.backProp = Make.Pct(1, 1, 12, 12);
-		weapons.descriptStl = Make.Style();
-		weapons.priceStl = Make.Style();
 		weapons.centerMsgStl = Make.Style();
 		weapons.centerMsg = new GUIContent("Choose a weapon");
 		weapons.descriptProp = Make.Pct(50, 15, 26, 40);
@@ -171,7 +157,6 @@ public static class HangarScene
 		briefing.timeToTurnOn = 1;
 		briefing.msgInterval = 1.5f;
 		briefing.typingInterval = 0.02f;
-		briefing.textStl = Make.Style();
 		briefing.skipAllBtn = new TouchButton(new Rect(), Make.Tex("skip"), Make.Tex("skip"));
 		briefing.msgPosProp = Make.Pct(20, 72, 60, 22);
 		briefing.msgBgProp = Make.Pct(18, 70, 64, 26);

@@ -84,7 +84,6 @@ public static class MissionScene
 		info.earth = globe;
 		info.mission = mission;
 		info.targetScrnPos = new Vector3(30, 50, 0);
-		info.centerSpeed = 0.3f;
 		info.lockedMaterial = Mat("locked");
 		info.checkedMaterial = Mat("accomplished");
 		info.freeMaterial = Mat("free");
