@@ -137,13 +137,14 @@ namespace UnityEngine
 				if (!go.destroyed) Messages.Send(go, "OnBecameVisible", null);
 		}
 
-		// What Camera.main draws of the visible objects, for the screen print, at the point each
-		// object projects to (GUI pixels from the top-left): a TextMesh's text, else the renderer's
-		// texture (its material's name when it has none).
+		// What Camera.main draws of the visible objects, for the screen print, behind what the UI
+		// layers and the GUI draw over it, at the point each object projects to (GUI pixels from the
+		// top-left): a TextMesh's text, else the renderer's texture (its material's name without one).
 		internal static void Draw()
 		{
 			Camera cam = main;
 			if (ReferenceEquals(cam, null)) return;
+			List<string> lines = new List<string>();
 			foreach (GameObject go in Runtime.SceneObjects())
 			{
 				if (go.destroyed || !go.activeInHierarchy || !visible.Contains(go)) continue;
@@ -151,10 +152,11 @@ namespace UnityEngine
 				string at = (int)Math.Round(p.x) + "," + (int)Math.Round(Screen.height - p.y);
 				TextMesh text = go.GetComponent<TextMesh>();
 				Material m = go.GetComponent<Renderer>().material;
-				if (!ReferenceEquals(text, null)) EngineHost.Draw("mesh-text " + GUI.Quote(text.text) + " " + at);
+				if (!ReferenceEquals(text, null)) lines.Add("mesh-text " + GUI.Quote(text.text) + " " + at);
 				else if (!ReferenceEquals(m, null))
-					EngineHost.Draw("mesh " + (ReferenceEquals(m.mainTexture, null) ? m.name : m.mainTexture.name) + " " + at);
+					lines.Add("mesh " + (ReferenceEquals(m.mainTexture, null) ? m.name : m.mainTexture.name) + " " + at);
 			}
+			EngineHost.drawn.InsertRange(0, lines);
 		}
 
 		static bool HasEnabledRenderer(GameObject go)
