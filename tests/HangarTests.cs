@@ -169,7 +169,7 @@ public class HangarTests
 		Host h = Profile("pid0missions\t0:0;1:0", "pid0next\t2").Run(Run(ToMap, "scene LoadingScreen", "wait 2.3", "screen", "wait 0.4",
 			"scene LoadingScreen", "frames 1", "screen"));
 
-		int hint = Index(h, "ui-text \"Hint: lock on a target before you fire a missile.\""), load = Index(h, "'Mission3'");
+		int hint = Index(h, "ui-text \"Hint: lock on a target before you fire a missile.\""), load = Index(h, "scene: Mission3");
 		Assert.True(hint > 0 && load > hint);
 		Assert.Contains("mesh loading_bg 512,384", h.Lines);
 		Assert.True(Index(h, "ui-text \"Hint: bombs and AGMs hit ground targets only.\"") > load);
