@@ -214,6 +214,7 @@ public class GameController : MonoBehaviour
 	void QuitGame()
 	{
 		loadLevel = "TitleScreen";
+		UIManager.Instance.uiText.gameObject.SetActive(true);
 		
 		Load (true);
 	}

@@ -214,7 +214,7 @@ public class FlightTests
 	[Fact]
 	public void Pause_stops_the_mission_NO_resumes_and_YES_returns_to_the_title()
 	{
-		Host h = Fly("Mission1", "wait 1", "screen", Pause, "wait 2", "screen", No, "frames 1", "screen", "key Escape", "screen", Yes);
+		Host h = Fly("Mission1", "wait 1", "screen", Pause, "wait 2", "screen", No, "frames 1", "screen", "key Escape", "screen", Yes, "frames 1", "screen");
 		string ask = "gui-label \"Are you sure you want to leave mission? Deserters lose all equipment.\"";
 		Assert.Equal(2, Count(h, ask));
 		List<List<string>> s = Screens(h);
@@ -222,7 +222,7 @@ public class FlightTests
 		Assert.Contains(ask, s[1][1]);
 		Assert.True(Math.Abs(Marker(s[0])[1] - Marker(s[1])[1]) <= 2, "time stood still while asking");
 		Assert.Equal("scene: TitleScreen", h.Lines.Last(l => l.StartsWith("scene: ")));
-		Assert.True(h.Lines.FindLastIndex(l => l.StartsWith("scene: ")) > h.Lines.FindLastIndex(l => l.Contains(ask)));
+		Assert.True(Index(h, "ui-text \"Loading...\" 51,730") > h.Lines.FindLastIndex(l => l.Contains(ask)), "Loading... after YES");
 	}
 
 	[Fact]
