@@ -170,7 +170,6 @@ public static class CombatPrefabs
 		b.animObj = Make.Obj("Fins", go);
 		Make.Anim(b.animObj, "open", 0.5f);
 		b.launchSound = Make.Clip("bomb_launch", 1f);
-		b.explosionSound = Make.Clip("bomb_explosion", 1f);
 		GameObject cam = Make.Obj("BombCam", go);
 		cam.AddComponent<Camera>().pixelRect = new Rect(724, 468, 280, 210);
 		b.camObj = cam.transform;

@@ -231,8 +231,11 @@ public class FlightTests
 		Host crash = Fly("Mission2", "wait 0.5", "down 250 500", "move 250 400", "wait 1", "up", "wait 8", "screen");
 		Assert.Contains("ui-text \"MISSION FAILED\" 512,384", crash.Lines);
 
-		Host shot = Fly("Mission1", Repeat(3, "key F10").Concat(new[] { "screen", "key F10", "wait 4", "screen" }).ToArray());
+		// In the timed mission, whose count down stops with the mission.
+		Host shot = Fly("Mission4", Repeat(3, "key F10").Concat(new[] { "screen", "key F10", "wait 4", "screen" }).ToArray());
 		Assert.Contains("ui-text \"25%\" 511,45", Screens(shot)[0]);
+		Assert.Contains("ui-text \"2:59\" 512,15", Screens(shot)[0]);
+		Assert.DoesNotContain(shot.Lines.Skip(Index(shot, "audio: play explosion_near")), l => l.StartsWith("ui-text \"2:5"));
 		Assert.Contains(shot.Lines, l => l.StartsWith("ui-text \"We're hit!\""));
 		Assert.DoesNotContain(shot.Lines, l => l.StartsWith("ui-text \"0%\""));
 		Assert.Contains("ui-text \"MISSION FAILED\" 512,384", shot.Lines);

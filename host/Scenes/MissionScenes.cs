@@ -192,11 +192,9 @@ public static class MissionScenes
 		motion.groundHitParticle = Particles("GroundHit", player);
 		motion.groundHitSound = groundHit;
 		motion.hitParticleRange = new Vector3(2, 1, 4);
-		motion.wheels = new Component[0];
 		AirplaneCombat combat = player.AddComponent<AirplaneCombat>();
 		combat.switchAmmo = Make.Clip("switch_weapon", 0.3f);
 		combat.noAmmo = Make.Clip("no_ammo", 0.3f);
-		combat.missiles = new CAmmoContainer[0];
 		player.AddComponent<MachineGun>().fireRate = 20;
 		// Started after the plane's weapons and before the HUD, so that the HUD counts the
 		// profile's ammo it merges into them.
@@ -210,7 +208,6 @@ public static class MissionScenes
 		foreach (Camera c in new[] { chase, cockpit })
 		{
 			c.tag = "MainCamera";
-			c.farClipPlane = 20000;
 			c.gameObject.AddComponent<ShakeEffect>();
 		}
 		Make.Anim(chase.gameObject, "cameraPilot", 4f, "cameraRotating", 10f);
@@ -243,7 +240,6 @@ public static class MissionScenes
 		input.uiIcons = icons;
 		input.uiGameplay = gameplay;
 		input.radarPos = new Rect(0, 10, 180, 180);
-		input.boostFadingColor = Color.yellow;
 		input.boostPos = Corner(true, true, 4, 4, 15);
 		input.weaponsPos = Corner(true, true, 4, 22, 15);
 		input.machinegunPos = Corner(true, true, 24, 4, 13);
@@ -287,11 +283,6 @@ public static class MissionScenes
 		pilot.incomingMissile = Group("Missile incoming!", AvtMessage.Icon.AWACS);
 		pilot.planeHit = Group("We're hit!", AvtMessage.Icon.PILOT);
 		pilot.planeHitHard = Group("Heavy damage!", AvtMessage.Icon.PILOT);
-		pilot.targetDestroyed = Group("Target down!", AvtMessage.Icon.PILOT);
-		pilot.playerOutsideMap = Group("Return to the mission area!", AvtMessage.Icon.AWACS);
-		pilot.missionCompleted = Group("Mission accomplished!", AvtMessage.Icon.AWACS);
-		pilot.missionFailed = Group("Mission failed.", AvtMessage.Icon.AWACS);
-		pilot.death = Group("Eject! Eject!", AvtMessage.Icon.PILOT);
 		GameObject avatarObj = Make.Obj("AvatarPlayback");
 		avatarObj.AddComponent<AudioSource>();
 		AvatarPlayback avatar = avatarObj.AddComponent<AvatarPlayback>();
@@ -348,7 +339,6 @@ public static class MissionScenes
 
 		GameObject missions = Make.Obj("Missions");
 		Mission mission = Catalogue.AddMission(Make.Obj(spec.name, missions), spec);
-		mission.spawnInterval = 2;
 		mission.msgOnEnd = true;
 		mission.msgOnFailed = true;
 		mission.successMessage = Msg("Mission accomplished! Return to base.", AvtMessage.Icon.AWACS);
@@ -370,7 +360,6 @@ public static class MissionScenes
 		GameObject go = Make.Obj("Transport", new Vector3(800, 5, -300));
 		go.tag = "DefendTarget";
 		go.AddComponent<SphereCollider>().radius = 15;
-		Child("Model", go).AddComponent<MeshRenderer>();
 		DeffendTarget d = go.AddComponent<DeffendTarget>();
 		d.defendName = "Transport";
 		d.life = 100;
