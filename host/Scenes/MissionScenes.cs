@@ -11,6 +11,7 @@ public static class MissionScenes
 	{
 		Build("Mission1", new Vector3(0, 500, 0), delegate(Mission m, GameObject missions)
 		{
+			// The Fighter comes head-on; the Wingman, ahead and flying away, turns back to attack.
 			Place(CombatPrefabs.Fighter, "Fighter", new Vector3(0, 500, 2600), 180);
 			Place(CombatPrefabs.Fighter, "Wingman", new Vector3(500, 600, 2600), 0);
 		});
