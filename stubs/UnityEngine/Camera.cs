@@ -1,5 +1,6 @@
-// Stand-in for Unity's Camera: a perspective projection (screen origin bottom-left, z = distance along
-// forward), Camera.main, OnBecameVisible/OnBecameInvisible for what Camera.main sees, and what it draws.
+// Stand-in for Unity's Camera: a perspective or orthographic projection (screen origin bottom-left,
+// z = distance along forward), Camera.main, OnBecameVisible/OnBecameInvisible for what Camera.main
+// sees, and what it draws.
 using System;
 using System.Collections.Generic;
 
@@ -13,6 +14,9 @@ namespace UnityEngine
 		public float depth;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+		public bool orthographic;
+		public float orthographicSize = 5f;  // half the view's height, in world units
+		public int cullingMask = -1;         // the layers it draws
 
 		// The part of the screen drawn to, as fractions of the screen (0..1).
 		Rect viewport = new Rect(0f, 0f, 1f, 1f);
@@ -71,9 +75,9 @@ namespace UnityEngine
 			Vector3 local = Quaternion.Inverse(t.rotation) * (position - t.position);
 			float z = local.z;
 			float depthForDivide = Math.Abs(z) < 1e-6f ? (z < 0f ? -1e-6f : 1e-6f) : z;
-			float tan = TanHalfFov;
-			float nx = local.x / (depthForDivide * tan * Aspect);
-			float ny = local.y / (depthForDivide * tan);
+			float half = orthographic ? orthographicSize : depthForDivide * TanHalfFov;
+			float nx = local.x / (half * Aspect);
+			float ny = local.y / half;
 			return new Vector3(nx * 0.5f + 0.5f, ny * 0.5f + 0.5f, z);
 		}
 
@@ -89,8 +93,8 @@ namespace UnityEngine
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 		{
 			float z = position.z;
-			float tan = TanHalfFov;
-			Vector3 local = new Vector3((position.x * 2f - 1f) * z * tan * Aspect, (position.y * 2f - 1f) * z * tan, z);
+			float half = orthographic ? orthographicSize : z * TanHalfFov;
+			Vector3 local = new Vector3((position.x * 2f - 1f) * half * Aspect, (position.y * 2f - 1f) * half, z);
 			Transform t = transform;
 			return t.position + t.rotation * local;
 		}
