@@ -147,12 +147,12 @@ namespace UnityEngine
 
 		public static void ProcessDestroys()
 		{
-			foreach (KeyValuePair<Object, float> entry in pendingDestroy.ToArray())
-			{
-				if (entry.Value > Time.time + 1e-5f) continue;
-				pendingDestroy.Remove(entry);
+			// Taken out of the list by time, not by equality: destroyed objects all equal null.
+			Predicate<KeyValuePair<Object, float>> due = e => e.Value <= Time.time + 1e-5f;
+			List<KeyValuePair<Object, float>> now = pendingDestroy.FindAll(due);
+			pendingDestroy.RemoveAll(due);
+			foreach (KeyValuePair<Object, float> entry in now)
 				if (!entry.Key.destroyed) DestroyNow(entry.Key);
-			}
 		}
 
 		public static void DestroyNow(Object obj)
