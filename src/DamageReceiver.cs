@@ -43,6 +43,13 @@ public class DamageReceiver : MonoBehaviour
 		ai = GetComponent<EnemyAI>();
 	}
 
+	// Gone from the scene: EnemyLabel, which keeps the enemies it found, lets it go.
+	void OnDestroy()
+	{
+		if (EnemyLabel.Instance)
+			EnemyLabel.Instance.RemoveEnemy(gameObject);
+	}
+
 	public void ApplyDamage(float damage)
 	{
 		if (dead)
