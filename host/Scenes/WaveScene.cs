@@ -55,10 +55,6 @@ public static class WaveScene
 		mc.boostAudio = Make.Clip("boost", 1f);
 
 		GameObject player = Player(start, mover);
-		// The demo: plane 1 and stocked slots, set before the plane is spawned.
-		DemoSetup demo = Make.Obj("DemoSetup").AddComponent<DemoSetup>();
-		demo.rctProp = Make.Pct(35, 2, 30, 6);
-		demo.style = Make.Style();
 		// Both controllers start after the plane's weapons; the older one runs the mission.
 		GameObject gameObj = Make.Obj("GameController");
 		GameControllerBkp waves = gameObj.AddComponent<GameControllerBkp>();
@@ -71,6 +67,12 @@ public static class WaveScene
 		waves.groundPackages = new Transform[0];
 		GameController game = gameObj.AddComponent<GameController>();
 		game.enabled = false;
+
+		// The demo: plane 1 (set before the plane is spawned) and stocked slots (after the profile's
+		// ammo is added to them).
+		DemoSetup demo = Make.Obj("DemoSetup").AddComponent<DemoSetup>();
+		demo.rctProp = Make.Pct(35, 2, 30, 6);
+		demo.style = Make.Style();
 
 		GameObject rig = Make.Obj("CameraRig", start);
 		rig.AddComponent<AudioListener>();
