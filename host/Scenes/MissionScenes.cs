@@ -24,6 +24,7 @@ public static class MissionScenes
 		{
 			Place(CombatPrefabs.Bunker, "Bunker", new Vector3(0, 0, 2200), 0);
 			Place(CombatPrefabs.Ship, "ShipRoot", new Vector3(600, 0, 2700), 90);
+			Radio("Targets marked: the bunker and the ship.", 1);
 		});
 	}
 
@@ -34,6 +35,7 @@ public static class MissionScenes
 		{
 			m.waitForEventToEnd = true;
 			Transport(missions);
+			Radio("Bombers inbound! Cover the transport.", 1);
 			Place(CombatPrefabs.Bomber, "Bomber", new Vector3(-500, 600, 3000), 180);
 			Place(CombatPrefabs.Bomber, "Bomber", new Vector3(500, 700, 3200), 180);
 			// Dropped by the bombers onto the transport's route, as it passes below.
@@ -48,12 +50,16 @@ public static class MissionScenes
 		Build("Mission4", new Vector3(0, 500, 0), delegate(Mission m, GameObject missions)
 		{
 			Place(CombatPrefabs.Bunker, "Headquarters", new Vector3(0, 0, 2500), 0);
-			Place(CombatPrefabs.Bunker, "Radar Station", new Vector3(-700, 0, 2800), 0);
+			// Both on one pass, so that a strike from the start can take them out together.
+			Place(CombatPrefabs.Bunker, "Radar Station", new Vector3(-300, 0, 2800), 0);
 			EnemyContainer reinforcements = Make.Obj("Reinforcements").AddComponent<EnemyContainer>();
 			reinforcements.prefabs = new[] { CombatPrefabs.Fighter, CombatPrefabs.Fighter };
 			reinforcements.spawnPoints = new[] { Point("Spawn1", new Vector3(1500, 800, 3500), 180), Point("Spawn2", new Vector3(-1500, 800, 3500), 180) };
 			m.enemies.Add(reinforcements);
+			// The targets are counted and the reinforcements called 3 s after take-off.
+			m.timeToStart = 3;
 			m.spawnInterval = 5;
+			Radio("Take out the headquarters and the radar station!", 1);
 			Make.Obj("TimeCountDown").AddComponent<TimeCountDown>();
 			Ending();
 		});
@@ -80,6 +86,14 @@ public static class MissionScenes
 		m.icon = icon;
 		m.duration = 2;
 		return m;
+	}
+
+	// A radio message the mission plays that many seconds after it starts.
+	static void Radio(string text, float time)
+	{
+		TimedMessage t = Make.Obj("Radio").AddComponent<TimedMessage>();
+		t.message = Msg(text, AvtMessage.Icon.AWACS);
+		t.time = time;
 	}
 
 	static MessageGroup Group(string text, AvtMessage.Icon icon)
@@ -365,13 +379,15 @@ public static class MissionScenes
 		d.defendName = "Transport";
 		d.life = 100;
 		d.showMessage = true;
+		// One message a fifth of the life, the first for the first hits (the lowest band plays the last).
 		d.messages = new[]
 		{
-			Msg("The transport is burning!", AvtMessage.Icon.CAPTAIN), Msg("We can't take much more!", AvtMessage.Icon.CAPTAIN),
-			Msg("Heavy damage on the transport!", AvtMessage.Icon.CAPTAIN), Msg("We're taking hits!", AvtMessage.Icon.CAPTAIN),
-			Msg("Bombs falling near us!", AvtMessage.Icon.CAPTAIN),
+			Msg("Bombs falling near us!", AvtMessage.Icon.CAPTAIN), Msg("We're taking hits!", AvtMessage.Icon.CAPTAIN),
+			Msg("Heavy damage on the transport!", AvtMessage.Icon.CAPTAIN), Msg("We can't take much more!", AvtMessage.Icon.CAPTAIN),
+			Msg("The transport is burning!", AvtMessage.Icon.CAPTAIN),
 		};
 		d.deathMessage = Msg("The transport is lost!", AvtMessage.Icon.AWACS);
+		d.deathMessage.priorityMsg = true;
 		d.showParticle = true;
 		float[] below = { 0.75f, 0.5f, 0.25f };
 		d.particles = new DamageParticles[below.Length];
