@@ -149,6 +149,11 @@ namespace UnityEngine
 		public static void BeginVertical(params GUILayoutOption[] options) { Begin(false); }
 		public static void EndVertical() { End(); }
 
+		public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options)
+		{
+			return GUI.Window(id, screenRect, func, text);
+		}
+
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
 		{
 			Begin(false);
