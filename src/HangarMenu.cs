@@ -62,6 +62,12 @@ public class HangarMenu : MonoBehaviour
 		transform.position = _pos;
 	}
 	
+	void OnGUI()
+	{
+		GUI.skin = skin;
+		GUILayout.Window(0, rightMenuPos, ShopWindow, string.Empty);
+	}
+
 	void ShopWindow(int id)
 	{
 		
