@@ -1,0 +1,100 @@
+// The keyboard and gamepad screens, each driven through the host: the cursor title, input
+// settings, credits, the hangar shop, game over, the scene picker and the password gate.
+using System.IO;
+using System.Linq;
+using Xunit;
+
+public class ExtraScreenTests
+{
+	[Fact]
+	public void Cursor_title_moves_with_up_and_down_and_acts_on_Start_or_a_click()
+	{
+		Host h = new Host().Run("wait 1", "scene MenuCursorScreen",
+			"button upMenu", "frames 1", "screen",
+			"button downMenu", "button downMenu", "frames 1", "screen",
+			"button Start",
+			"scene MenuCursorScreen", "frames 1", "tap 512 336",
+			"scene MenuCursorScreen", "button Start", "frames 1", "screen",
+			"tap 300 218", "frames 2", "tap 300 218", "wait 1", "tap 640 422", "wait 1",
+			"scene MenuCursorScreen", "button downMenu", "button downMenu", "button downMenu", "button downMenu", "button Start");
+		int top = h.Lines.IndexOf("gui-label cursor 330,256 32x50");
+		int credits = h.Lines.IndexOf("gui-label cursor 330,366 32x50");
+		Assert.True(top > 0 && credits > top, h.Output);
+		Assert.Equal(new[] { "scene: MenuCursorScreen", "scene: CreditsScreen", "scene: MenuCursorScreen", "scene: InputScreen" },
+			h.Lines.Where(l => l.StartsWith("scene: ")).Skip(2).Take(4));
+		Assert.True(h.Lines.IndexOf("scene: CreditsScreen") > credits);
+		Assert.Contains("gui-button \"Create new Profile\" 205,321 614x152", h.Lines);
+		Assert.True(h.Has("MissionScreen"), h.Output);
+		Assert.Equal("quit", h.Lines.Last());
+	}
+
+	[Fact]
+	public void Input_settings_change_sound_music_controls_and_sensitivity_reset_profiles_and_go_back()
+	{
+		Host h = new Host();
+		File.WriteAllText(h.Prefs, "pid0exists\t1\npid0score\t500\n");
+		h.Run("wait 1", "scene InputScreen", "frames 1",
+			"tap 490 255", "tap 490 255", "tap 490 309", "tap 436 309", "tap 532 363", "tap 581 417", "tap 418 471",
+			"down 440 525", "move 510 525", "up", "tap 627 457", "tap 357 579", "wait 1", "tap 435 614", "wait 1", "screen");
+		Assert.Equal(2, h.Lines.Count(l => l == "audio: play music_menu"));
+		Assert.Equal("scene: TitleScreen", h.Lines.Last(l => l.StartsWith("scene: ")));
+		Assert.DoesNotContain("audio: play click", h.Lines);
+		foreach (string at in new[] { "584,46", "461,131", "584,215", "461,384", "584,300" })
+			Assert.Contains("gui-texture selected " + at + " 69x69", h.Lines);
+		Assert.Contains("gui-slider 0.5 154,568 717x46", h.Lines);
+		Assert.DoesNotContain("pid0", h.PrefsText);
+	}
+
+	[Fact]
+	public void Credits_back_loads_the_title()
+	{
+		Host h = new Host().Run("wait 1", "scene CreditsScreen", "frames 1", "screen", "tap 100 100", "frames 1", "tap 512 733", "frames 1");
+		Assert.Contains("gui-button \"< Back\" 412,698 200x70", h.Lines);
+		Assert.Equal(new[] { "scene: CreditsScreen", "scene: TitleScreen" }, h.Lines.Where(l => l.StartsWith("scene: ")).Skip(2));
+	}
+
+	[Fact]
+	public void Hangar_shop_buys_ammo_within_the_money_and_each_maximum_and_saves()
+	{
+		Host h = new Host();
+		File.WriteAllText(h.Prefs, "pid0ammo\tGuided Missiles:9\npid0exists\t1\npid0score\t1000\n");
+		h.Run("wait 1", "scene MenuCursorScreen", "button Start", "scene HangarMenuScreen", "frames 1",
+			"tap 1298 198", "tap 1298 198", "tap 1289 252", "tap 1199 306", "tap 1199 306", "screen",
+			"tap 880 381", "frames 1", "screen",
+			"tap 1224 189", "type abc", "frames 1", "type 3", "tap 1342 198", "frames 1", "screen",
+			"tap 880 159", "tap 880 381", "frames 1", "screen",
+			"button rightMenu", "button rightMenu", "button rightMenu", "button leftMenu", "button leftMenu", "frames 2");
+		string[] screens = string.Join("\n", h.Lines).Split("gui-window");
+		Assert.Equal(5, screens.Length);
+		Assert.Contains("\"Total for purchase: $850\"", screens[1]);
+		Assert.Contains("gui-textfield \"1\" 1075,286", screens[1]);
+		Assert.Contains("\"Available cash: $350\"", screens[2]);
+		Assert.Contains("pid0ammo\tGuided Missiles:9;Multi-Missiles:1;Bomb:1\n", h.PrefsText);
+		Assert.Contains("pid0score\t350\n", h.PrefsText);
+		Assert.Contains("gui-textfield \"2\" 1174,178", screens[3]);
+		Assert.Contains("\"Total for purchase: $2650\"", screens[4]);
+		Assert.Contains("\"Available cash: $350\"", screens[4]);
+		Assert.DoesNotContain(h.Lines, l => l.StartsWith("error"));
+	}
+
+	[Fact]
+	public void Scene_picker_lists_every_scene_and_loads_the_one_clicked()
+	{
+		Host h = new Host().Run("wait 1", "scene SceneSelect", "frames 1", "screen");
+		string[] names = { "TitleScreen", "MenuCursorScreen", "InputScreen", "CreditsScreen", "HangarMenuScreen", "GameOver", "SceneSelect", "PasswordScreen" };
+		foreach (string n in names)
+			Assert.Contains(h.Screen, l => l.StartsWith("gui-button \"" + n + "\" 0,"));
+		string credits = h.Screen.First(l => l.StartsWith("gui-button \"CreditsScreen\"")).Split(' ')[2];
+		int y = int.Parse(credits.Split(',')[1]) + 11;
+		h.Run("wait 1", "scene SceneSelect", "frames 1", "tap 500 " + y, "tap 20 " + y, "frames 1");
+		Assert.Equal(new[] { "scene: SceneSelect", "scene: CreditsScreen" }, h.Lines.Where(l => l.StartsWith("scene: ")).Skip(2));
+	}
+
+	[Fact]
+	public void Password_screen_loads_its_level_at_once()
+	{
+		Host h = new Host().Run("wait 1", "scene PasswordScreen", "frames 1", "screen");
+		Assert.Equal(new[] { "scene: PasswordScreen", "scene: TitleScreen" }, h.Lines.Where(l => l.StartsWith("scene: ")).Skip(2));
+		Assert.Contains("gui-password \"\" 358,346 307x46", h.Lines);
+	}
+}
