@@ -15,7 +15,7 @@ public class ExtraScreenTests
 			"button Start",
 			"scene MenuCursorScreen", "frames 1", "tap 512 336",
 			"scene MenuCursorScreen", "button Start", "frames 1", "screen",
-			"tap 300 218", "frames 2", "tap 300 218", "wait 1", "tap 640 422", "wait 1",
+			"tap 300 180", "frames 2", "tap 300 180", "wait 1", "tap 640 422", "wait 1",
 			"scene MenuCursorScreen", "button downMenu", "button downMenu", "button downMenu", "button downMenu", "button Start");
 		int top = h.Lines.IndexOf("gui-label cursor 330,256 32x50");
 		int credits = h.Lines.IndexOf("gui-label cursor 330,366 32x50");
@@ -23,7 +23,7 @@ public class ExtraScreenTests
 		Assert.Equal(new[] { "scene: MenuCursorScreen", "scene: CreditsScreen", "scene: MenuCursorScreen", "scene: InputScreen" },
 			h.Lines.Where(l => l.StartsWith("scene: ")).Skip(2).Take(4));
 		Assert.True(h.Lines.IndexOf("scene: CreditsScreen") > credits);
-		Assert.Contains("gui-button \"Create new Profile\" 205,321 614x152", h.Lines);
+		Assert.Contains("gui-button \"Create new Profile\" 205,269 614x131", h.Lines);
 		Assert.True(h.Has("MissionScreen"), h.Output);
 		Assert.Equal("quit", h.Lines.Last());
 	}
@@ -41,7 +41,7 @@ public class ExtraScreenTests
 		Assert.DoesNotContain("audio: play click", h.Lines);
 		foreach (string at in new[] { "584,46", "461,131", "584,215", "461,384", "584,300" })
 			Assert.Contains("gui-texture selected " + at + " 69x69", h.Lines);
-		Assert.Contains("gui-slider 0.5 154,568 717x46", h.Lines);
+		Assert.Contains("gui-slider 0.5 154,476 717x46", h.Lines);
 		Assert.DoesNotContain("pid0", h.PrefsText);
 	}
 

@@ -45,10 +45,10 @@ public static class ExtraScenes
 		menu.titleSkin = new GUISkin();
 		menu.menuItems = new[] { Item("Start"), Item("Controls"), Item("Credits"), Item("Exit") };
 
-		ConfirmDialog dialog = TitleScene.Dialog();
-		ChooseController choose = TitleScene.Choose(null, TitleScene.Calibration());
-		menu.profileScr = TitleScene.Profiles(choose, null, fade, dialog);
+		menu.profileScr = TitleScene.Profiles(null, fade);
 		menu.profileScr.enabled = true;
+		menu.profileScr.chooseControl = TitleScene.Choose();
+		menu.profileScr.confirmDial = TitleScene.Dialog();
 
 		Make.Obj("GameInput").AddComponent<GameInput>();
 		TitleScene.Sound();
