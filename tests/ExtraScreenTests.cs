@@ -63,9 +63,12 @@ public class ExtraScreenTests
 			"tap 880 381", "frames 1", "screen",
 			"tap 1224 189", "type abc", "frames 1", "type 3", "tap 1342 198", "frames 1", "screen",
 			"tap 880 159", "tap 880 381", "frames 1", "screen",
-			"button rightMenu", "button rightMenu", "button rightMenu", "button leftMenu", "button leftMenu", "frames 2");
+			"button rightMenu", "wait 1", "screen", "button rightMenu", "wait 1", "screen",
+			"button rightMenu", "button leftMenu", "wait 1", "screen", "button rightMenu", "button leftMenu", "wait 1", "screen");
 		string[] screens = string.Join("\n", h.Lines).Split("gui-window");
-		Assert.Equal(5, screens.Length);
+		Assert.Equal(9, screens.Length);
+		Assert.Equal(new[] { "Trainer", "Fighter", "Interceptor", "Trainer", "Trainer" },
+			h.Lines.Where(l => l.StartsWith("mesh ")).Select(l => l.Split(' ')[1]).Skip(3));
 		Assert.Contains("\"Total for purchase: $850\"", screens[1]);
 		Assert.Contains("gui-textfield \"1\" 1075,286", screens[1]);
 		Assert.Contains("\"Available cash: $350\"", screens[2]);

@@ -103,7 +103,12 @@ public static class ExtraScenes
 		shop.lightObj = Make.Obj("Light");
 		shop.planes = new GameObject[Catalogue.PlaneSpecs.Length];
 		for (int i = 0; i < shop.planes.Length; i++)
+		{
 			shop.planes[i] = Make.Obj(Catalogue.PlaneSpecs[i].name, new Vector3(10 * i, 0, 0));
+			Material body = new Material();
+			body.name = Catalogue.PlaneSpecs[i].name;
+			shop.planes[i].AddComponent<MeshRenderer>().material = body;
+		}
 		shop.ammos = new[] { Ammo(0, 10, 100), Ammo(1, 4, 400), Ammo(2, 6, 250) };
 	}
 
