@@ -81,10 +81,26 @@ public class ExtraScreenTests
 	}
 
 	[Fact]
+	public void Game_over_shows_the_won_or_lost_picture_saves_and_after_the_wait_a_tap_or_Start_loads_the_map()
+	{
+		Host h = new Host().Run("wait 1", "scene Mission1", "wait 1", "key T", "scene GameOver", "frames 1", "screen",
+			"tap 500 500", "wait 6.5", "screen", "button Start", "frames 1",
+			"scene Mission1", "wait 1", "scene GameOver", "wait 7", "screen", "tap 500 500", "frames 1");
+		Assert.Equal(new[] { "scene: Mission1", "scene: GameOver", "scene: MissionScreen", "scene: Mission1", "scene: GameOver", "scene: MissionScreen" },
+			h.Lines.Where(l => l.StartsWith("scene: ")).Skip(2));
+		int won = h.Lines.IndexOf("scene: GameOver"), lost = h.Lines.LastIndexOf("scene: GameOver");
+		Assert.Equal(new[] { "audio: play win_music", "gui-texture win 0,0 1024x768", "audio: play gameover_stamp",
+			"gui-texture win 0,0 1024x768", "gui-texture tap_screen 387,668 250x20", "scene: MissionScreen" }, h.Lines.Skip(won + 3).Take(6));
+		Assert.Equal(new[] { "audio: play lost_music", "audio: play gameover_stamp", "gui-texture lost 0,0 1024x768",
+			"gui-texture tap_screen 387,668 250x20", "scene: MissionScreen" }, h.Lines.Skip(lost + 3).Take(5));
+		Assert.Contains("pid0exists\t1\n", h.PrefsText);
+	}
+
+	[Fact]
 	public void Scene_picker_lists_every_scene_and_loads_the_one_clicked()
 	{
 		Host h = new Host().Run("wait 1", "scene SceneSelect", "frames 1", "screen");
-		string[] names = { "TitleScreen", "MenuCursorScreen", "InputScreen", "CreditsScreen", "HangarMenuScreen", "GameOver", "SceneSelect", "PasswordScreen" };
+		string[] names = { "TitleScreen", "MissionScreen", "Mission1", "MenuCursorScreen", "InputScreen", "CreditsScreen", "HangarMenuScreen", "GameOver", "SceneSelect", "PasswordScreen" };
 		foreach (string n in names)
 			Assert.Contains(h.Screen, l => l.StartsWith("gui-button \"" + n + "\" 0,"));
 		string credits = h.Screen.First(l => l.StartsWith("gui-button \"CreditsScreen\"")).Split(' ')[2];
