@@ -20,11 +20,10 @@ public class ExtraScreenTests
 		int top = h.Lines.IndexOf("gui-label cursor 330,256 32x50");
 		int credits = h.Lines.IndexOf("gui-label cursor 330,366 32x50");
 		Assert.True(top > 0 && credits > top, h.Output);
-		Assert.Equal(new[] { "scene: MenuCursorScreen", "scene: CreditsScreen", "scene: MenuCursorScreen", "scene: InputScreen" },
-			h.Lines.Where(l => l.StartsWith("scene: ")).Skip(2).Take(4));
+		Assert.Equal(new[] { "MenuCursorScreen", "CreditsScreen", "MenuCursorScreen", "InputScreen", "MenuCursorScreen", "MissionScreen", "MenuCursorScreen" },
+			h.Lines.Where(l => l.StartsWith("scene: ")).Skip(2).Select(l => l.Substring(7)));
 		Assert.True(h.Lines.IndexOf("scene: CreditsScreen") > credits);
 		Assert.Contains("gui-button \"Create new Profile\" 205,269 614x131", h.Lines);
-		Assert.True(h.Has("MissionScreen"), h.Output);
 		Assert.Equal("quit", h.Lines.Last());
 	}
 
