@@ -58,7 +58,7 @@ public class MissionRuleTests
 			"wait 4", "screen", "wait 1.5", "screen", "wait 17", "screen");
 		// One target down, then the other, and the mission is won.
 		Before(h, "scene: Mission4", "ui-sprite TargetDestroyed.png", "Mission accomplished! Return to base.", "Mission 4\\n\\nMISSION CLEAR");
-		// Both targets down before the second of the two reinforcements' kills: 2 of 4.
+		// Both targets down, and the two reinforcements come all the same: 2 kills of 4.
 		Assert.Contains(h.Lines, l => l.StartsWith("ui-text \"Enemies destroyed  2/4\""));
 		Assert.Contains(h.Lines, l => l.StartsWith("ui-text \"Killstreak  2\""));
 	}
@@ -67,7 +67,8 @@ public class MissionRuleTests
 	public void Enemies_are_counted_after_the_start_delay_and_spawned_one_per_interval_and_kills_short_of_the_total_win_nothing()
 	{
 		// Mission4 starts 3 s in and spawns a fighter each 5 s: won at 3 s, the debrief 8 s later
-		// counts the two targets and the first fighter (without the delay, both fighters).
+		// counts the two targets and the first fighter (without the delay, both fighters). A new
+		// player sees the ending first.
 		Host h = Fly("Mission4", "wait 3", "key F12", "wait 30", Proceed, "wait 8", "screen");
 		Assert.Contains(h.Lines, l => l.StartsWith("ui-text \"Enemies destroyed  0/3\""));
 
@@ -88,8 +89,9 @@ public class MissionRuleTests
 		Host h = Fly("Mission3", Seq("wait 1.5", "screen", "wait 7.5", "screen", "wait 4", "screen", "wait 12", Repeat(10, "key D"),
 			"wait 0.5", "screen", "wait 8", "screen"));
 		Assert.Contains("ui-text \"Transport\" 683,20", h.Lines);
-		Before(h, "ui-sprite simplelifebar.png 597,38 171x36", "ui-sprite simplelifebar.png 597,38 128x36", "ui-sprite simplelifebar.png 597,38 85x36", "log: Arrived at destination",
-			"log: Mission failed on Deff tgt", "ui-text \"The transport is lost!\"", "ui-text \"Mission 3\\n\\nMISSION CLEAR\"");
+		// Its bar full, at three quarters, at half; arrived; lost too late to matter.
+		Before(h, "ui-sprite simplelifebar.png 597,38 171x36", "ui-sprite simplelifebar.png 597,38 128x36",
+			"ui-sprite simplelifebar.png 597,38 85x36", "log: Arrived at destination", "log: Mission failed on Deff tgt", "ui-text \"The transport is lost!\"", "ui-text \"Mission 3\\n\\nMISSION CLEAR\"");
 		// A message a band of life: a quarter lost, then half.
 		Before(h, "ui-text \"We're taking hits!\"", "ui-text \"Heavy damage on the transport!\"");
 		Assert.DoesNotContain(h.Lines, l => l.Contains("MISSION FAILED"));
