@@ -41,7 +41,8 @@ public class MissionInfo : MonoBehaviour {
 			{
 				SetupCheckedButtons();
 			}
-			progressTxt.text = mission.GetDifficult();
+			else
+				progressTxt.text = mission.GetDifficult();
 		}
 		else
 		{

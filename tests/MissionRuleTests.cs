@@ -167,6 +167,7 @@ public class MissionRuleTests
 		Assert.Contains("pid0missions\t0:2;1:1\n", h.PrefsText);
 		Before(h, "MISSION COMPLETED", "scene: MissionScreen", "mesh badge1 512,384", "mesh spot 275,573", "ui-text \"Interceptor\" 821,369");
 		Assert.DoesNotContain(h.Lines, l => l.Contains("Mission Locked\" 275,"));
+		Assert.Contains(h.Lines, l => l.StartsWith("mesh-text \"Accomplished\""));
 
 		h = Flown(h, "key F11", "wait 5.5", "screen", Proceed, "wait 3");
 		Before(h, "scene: Mission2", "ui-text \"MISSION FAILED\"", "scene: MissionScreen");
