@@ -48,14 +48,7 @@ public static class TitleScene
 	// The UI sounds (kept across scenes by AudioHolder itself) and the music player.
 	public static void Sound()
 	{
-		GameObject audio = Make.Obj("Audio");
-		audio.AddComponent<AudioSource>();
-		AudioHolder holder = audio.AddComponent<AudioHolder>();
-		holder.click = Make.Clip("click");
-		holder.confirm = Make.Clip("confirm");
-		holder.cancel = Make.Clip("cancel");
-		holder.denied = Make.Clip("denied");
-		holder.cash = Make.Clip("cash");
+		MissionScene.Audio();
 
 		GameObject music = Make.Obj("Music");
 		AudioSource source = music.AddComponent<AudioSource>();
