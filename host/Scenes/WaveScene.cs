@@ -59,6 +59,7 @@ public static class WaveScene
 		GameObject gameObj = Make.Obj("GameController");
 		GameControllerBkp waves = gameObj.AddComponent<GameControllerBkp>();
 		waves.missionTime = 40;
+		// Two far points ahead, and one on the route that the plane is passing at the first wave.
 		waves.airSpawners = new[] { Point("Spawn1", new Vector3(1500, 800, 3500)), Point("Spawn2", new Vector3(0, 900, 9500)),
 			Point("Spawn3", new Vector3(0, 500, 800)) };
 		waves.airEnemies = new[] { CombatPrefabs.Fighter, CombatPrefabs.Bomber };
