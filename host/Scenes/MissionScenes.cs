@@ -65,21 +65,21 @@ public static class MissionScenes
 		});
 	}
 
-	static Transform Point(string name, Vector3 position, float heading)
+	internal static Transform Point(string name, Vector3 position, float heading)
 	{
 		GameObject go = Make.Obj(name, position);
 		go.transform.rotation = Quaternion.Euler(0, heading, 0);
 		return go.transform;
 	}
 
-	static GameObject Place(Transform prefab, string name, Vector3 position, float heading)
+	internal static GameObject Place(Transform prefab, string name, Vector3 position, float heading)
 	{
 		Transform t = UnityEngine.Object.Instantiate(prefab, position, Quaternion.Euler(0, heading, 0)) as Transform;
 		t.name = name;
 		return t.gameObject;
 	}
 
-	static AvtMessage Msg(string text, AvtMessage.Icon icon)
+	internal static AvtMessage Msg(string text, AvtMessage.Icon icon)
 	{
 		AvtMessage m = new AvtMessage();
 		m.msg = text;
@@ -96,7 +96,7 @@ public static class MissionScenes
 		t.time = time;
 	}
 
-	static MessageGroup Group(string text, AvtMessage.Icon icon)
+	internal static MessageGroup Group(string text, AvtMessage.Icon icon)
 	{
 		MessageGroup g = new MessageGroup();
 		g.messages = new[] { Msg(text, icon) };
@@ -115,7 +115,7 @@ public static class MissionScenes
 	}
 
 	// A child in its parent's place (Make.Obj keeps the child where the world origin is).
-	static GameObject Child(string name, GameObject parent)
+	internal static GameObject Child(string name, GameObject parent)
 	{
 		GameObject go = Make.Obj(name, parent);
 		go.transform.localPosition = Vector3.zero;
@@ -123,12 +123,12 @@ public static class MissionScenes
 		return go;
 	}
 
-	static ParticleSystem Particles(string name, GameObject parent)
+	internal static ParticleSystem Particles(string name, GameObject parent)
 	{
 		return Child(name, parent).AddComponent<ParticleSystem>();
 	}
 
-	static Camera Cam(string name, GameObject parent, Vector3 position, float pitch)
+	internal static Camera Cam(string name, GameObject parent, Vector3 position, float pitch)
 	{
 		GameObject go = Child(name, parent);
 		go.transform.localPosition = position;
@@ -136,28 +136,26 @@ public static class MissionScenes
 		return go.AddComponent<Camera>();
 	}
 
-	static UIToolkit Layer(string name)
+	internal static UIToolkit Layer(string name)
 	{
 		return Make.Obj(name).AddComponent<UIToolkit>();
 	}
 
-	// Everything a mission scene holds besides its own world, in the order the scripts need to
-	// start: the plane and its weapons, the game controller that adds the profile's ammo to them,
-	// then the HUD that shows them, and the HUD before the compass.
-	static void Build(string scene, Vector3 start, Action<Mission, GameObject> content)
-	{
-		Catalogue.MissionSpec spec = Catalogue.MissionByScene(scene);
-		CombatPrefabs.LayerMatrix();
-		Catalogue.PlaneManager();
-		Catalogue.WeaponManager();
+	// The pieces a mission scene shares with the wave mission (WaveScene), in the order they are built.
 
+	internal static GameObject Ground()
+	{
 		GameObject ground = Make.Obj("Terrain");
 		ground.tag = "Terrain";
 		ground.layer = CombatPrefabs.Ground;
 		SphereCollider earth = ground.AddComponent<SphereCollider>();
 		earth.center = new Vector3(0, -100000, 0);
 		earth.radius = 100000;
+		return ground;
+	}
 
+	internal static UIManager UI()
+	{
 		UIToolkit text = Layer("UIText"), gameplay = Layer("UIGameplay"), hangarEnd = Layer("UIHangarEnd");
 		UIManager ui = Make.Obj("UIManager").AddComponent<UIManager>();
 		ui.uiText = text;
@@ -166,7 +164,11 @@ public static class MissionScenes
 		ui.enemyNameColor = Color.white;
 		ui.enemyLifeNormColor = Color.green;
 		ui.enemyLifeDangerColor = Color.red;
+		return ui;
+	}
 
+	internal static GameObject Mover(Vector3 start)
+	{
 		GameObject mover = Make.Obj("Mover", start);
 		Rigidbody moverBody = mover.AddComponent<Rigidbody>();
 		moverBody.useGravity = false;
@@ -175,7 +177,11 @@ public static class MissionScenes
 		MoverController mc = mover.AddComponent<MoverController>();
 		mc.aimAssistMask = 1 << CombatPrefabs.EnemyLayer;
 		mc.boostAudio = Make.Clip("boost", 1f);
+		return mover;
+	}
 
+	internal static GameObject Player(Vector3 start, GameObject mover)
+	{
 		GameObject player = Make.Obj("Player", start);
 		player.tag = "Player";
 		player.layer = CombatPrefabs.PlayerLayer;
@@ -211,6 +217,100 @@ public static class MissionScenes
 		combat.switchAmmo = Make.Clip("switch_weapon", 0.3f);
 		combat.noAmmo = Make.Clip("no_ammo", 0.3f);
 		player.AddComponent<MachineGun>().fireRate = 20;
+		return player;
+	}
+
+	internal static void Combat()
+	{
+		HUD hud = Make.Obj("HUD").AddComponent<HUD>();
+		hud.lifeProp = Make.Pct(45, 1, 10, 10);
+		hud.targetDestBottomProp = Make.Pct(30, 0, 40, 8);
+		hud.targetDestY = 0.25f;
+		hud.msgDuration = 2;
+		hud.tgtStarttLifeCol = Color.green;
+		hud.tgtEndLifeCol = Color.red;
+
+		LockTarget locker = Make.Obj("LockTarget").AddComponent<LockTarget>();
+		locker.maxDist = 3000;
+		locker.maxAngle = 60;
+		locker.lockAngle = 40;
+		locker.lockTime = 0.7f;
+		GameObject poolObj = Make.Obj("AmmoPool");
+		poolObj.AddComponent<AudioSource>();
+		AmmoPool pool = poolObj.AddComponent<AmmoPool>();
+		pool.playerBulletPrefab = CombatPrefabs.PlayerBullet;
+		pool.enemyBulletPrefab = CombatPrefabs.EnemyBullet;
+		pool.hitSound = Make.Clip("bullet_hit", 0.2f);
+		Make.Obj("ScoreManager").AddComponent<ScoreManager>();
+		Make.Obj("EnemyCameraControl").AddComponent<EnemyCameraControl>();
+	}
+
+	internal static void Pilot()
+	{
+		PilotMessages pilot = Make.Obj("PilotMessages").AddComponent<PilotMessages>();
+		pilot.incomingMissile = Group("Missile incoming!", AvtMessage.Icon.AWACS);
+		pilot.planeHit = Group("We're hit!", AvtMessage.Icon.PILOT);
+		pilot.planeHitHard = Group("Heavy damage!", AvtMessage.Icon.PILOT);
+		GameObject avatarObj = Make.Obj("AvatarPlayback");
+		avatarObj.AddComponent<AudioSource>();
+		AvatarPlayback avatar = avatarObj.AddComponent<AvatarPlayback>();
+		avatar.imgPropRct = Make.Pct(2, 70, 10, 10);
+		avatar.txtSpace = 0.2f;
+		avatar.txtXSize = 4;
+	}
+
+	internal static EndMission Debrief()
+	{
+		EndMission end = Make.Obj("EndMission").AddComponent<EndMission>();
+		end.ejectedPilot = Make.Obj("EjectedPilot", new Vector3(0, 50, 0));
+		end.backgroundRct = Make.Pct(10, 8, 80, 84);
+		end.leftColumnProp = Make.Pct(18, 28, 40, 48);
+		end.rightColumnProp = Make.Pct(62, 28, 22, 48);
+		end.bgColor = new Color(0, 0, 0, 0.8f);
+		end.textColor = Color.white;
+		end.pointsColor = new Color(0.6f, 1, 0.6f);
+		end.titleColor = Color.white;
+		end.goldColor = new Color(1, 0.84f, 0);
+		end.failingColor = Color.red;
+		end.textProp = 0.004f;
+		end.showStatsInterval = 0.4f;
+		end.yOffset = 50;
+		end.badgeProp = 0.08f;
+		end.statsNames = new[] { "Enemies destroyed", "Mission score", "Killstreak", "Armor", "Mission reward", "Total" };
+		end.badgesNames = new[] { "Cadet", "Lieutenant", "Captain", "Major", "Ace" };
+		end.badgesFileNames = new[] { "badge0.png", "badge1.png", "badge2.png", "badge3.png", "badge4.png" };
+		end.enemiesKilledBonus = 1000;
+		end.killstreakBonus = 300;
+		end.remainingArmorBonus = 1000;
+		return end;
+	}
+
+	internal static MusicController Music()
+	{
+		GameObject musicObj = Make.Obj("Music");
+		musicObj.AddComponent<AudioSource>();
+		MusicController music = musicObj.AddComponent<MusicController>();
+		music.tracks = new[] { Make.Clip("music_mission", 120f) };
+		music.successCue = Make.Clip("music_success", 4f);
+		music.failureCue = Make.Clip("music_failure", 4f);
+		return music;
+	}
+
+	// Everything a mission scene holds besides its own world, in the order the scripts need to
+	// start: the plane and its weapons, the game controller that adds the profile's ammo to them,
+	// then the HUD that shows them, and the HUD before the compass.
+	static void Build(string scene, Vector3 start, Action<Mission, GameObject> content)
+	{
+		Catalogue.MissionSpec spec = Catalogue.MissionByScene(scene);
+		CombatPrefabs.LayerMatrix();
+		Catalogue.PlaneManager();
+		Catalogue.WeaponManager();
+
+		Ground();
+		UIManager ui = UI();
+		UIToolkit text = ui.uiText, gameplay = ui.uiGameplay;
+		GameObject mover = Mover(start);
+		GameObject player = Player(start, mover);
 		// Started after the plane's weapons and before the HUD, so that the HUD counts the
 		// profile's ammo it merges into them.
 		GameController game = Make.Obj("GameController").AddComponent<GameController>();
@@ -271,70 +371,16 @@ public static class MissionScenes
 
 		Child("ArrowPointer", mover).AddComponent<ArrowPointerController>();
 
-		HUD hud = Make.Obj("HUD").AddComponent<HUD>();
-		hud.lifeProp = Make.Pct(45, 1, 10, 10);
-		hud.targetDestBottomProp = Make.Pct(30, 0, 40, 8);
-		hud.targetDestY = 0.25f;
-		hud.msgDuration = 2;
-		hud.tgtStarttLifeCol = Color.green;
-		hud.tgtEndLifeCol = Color.red;
-
-		LockTarget locker = Make.Obj("LockTarget").AddComponent<LockTarget>();
-		locker.maxDist = 3000;
-		locker.maxAngle = 60;
-		locker.lockAngle = 40;
-		locker.lockTime = 0.7f;
-		GameObject poolObj = Make.Obj("AmmoPool");
-		poolObj.AddComponent<AudioSource>();
-		AmmoPool pool = poolObj.AddComponent<AmmoPool>();
-		pool.playerBulletPrefab = CombatPrefabs.PlayerBullet;
-		pool.enemyBulletPrefab = CombatPrefabs.EnemyBullet;
-		pool.hitSound = Make.Clip("bullet_hit", 0.2f);
-		Make.Obj("ScoreManager").AddComponent<ScoreManager>();
-		Make.Obj("EnemyCameraControl").AddComponent<EnemyCameraControl>();
+		Combat();
 		Make.Obj("Flash").AddComponent<FlashFogAmbLight>().speed = 2;
 
-		PilotMessages pilot = Make.Obj("PilotMessages").AddComponent<PilotMessages>();
-		pilot.incomingMissile = Group("Missile incoming!", AvtMessage.Icon.AWACS);
-		pilot.planeHit = Group("We're hit!", AvtMessage.Icon.PILOT);
-		pilot.planeHitHard = Group("Heavy damage!", AvtMessage.Icon.PILOT);
-		GameObject avatarObj = Make.Obj("AvatarPlayback");
-		avatarObj.AddComponent<AudioSource>();
-		AvatarPlayback avatar = avatarObj.AddComponent<AvatarPlayback>();
-		avatar.imgPropRct = Make.Pct(2, 70, 10, 10);
-		avatar.txtSpace = 0.2f;
-		avatar.txtXSize = 4;
+		Pilot();
 
-		EndMission end = Make.Obj("EndMission").AddComponent<EndMission>();
-		end.ejectedPilot = Make.Obj("EjectedPilot", new Vector3(0, 50, 0));
-		end.backgroundRct = Make.Pct(10, 8, 80, 84);
-		end.leftColumnProp = Make.Pct(18, 28, 40, 48);
-		end.rightColumnProp = Make.Pct(62, 28, 22, 48);
-		end.bgColor = new Color(0, 0, 0, 0.8f);
-		end.textColor = Color.white;
-		end.pointsColor = new Color(0.6f, 1, 0.6f);
-		end.titleColor = Color.white;
-		end.goldColor = new Color(1, 0.84f, 0);
-		end.failingColor = Color.red;
-		end.textProp = 0.004f;
-		end.showStatsInterval = 0.4f;
-		end.yOffset = 50;
-		end.badgeProp = 0.08f;
-		end.statsNames = new[] { "Enemies destroyed", "Mission score", "Killstreak", "Armor", "Mission reward", "Total" };
-		end.badgesNames = new[] { "Cadet", "Lieutenant", "Captain", "Major", "Ace" };
-		end.badgesFileNames = new[] { "badge0.png", "badge1.png", "badge2.png", "badge3.png", "badge4.png" };
-		end.enemiesKilledBonus = 1000;
-		end.killstreakBonus = 300;
-		end.remainingArmorBonus = 1000;
+		EndMission end = Debrief();
 		end.endGame = spec.endGame;
 
 		Make.Obj("GameInput").AddComponent<GameInput>();
-		GameObject musicObj = Make.Obj("Music");
-		musicObj.AddComponent<AudioSource>();
-		MusicController music = musicObj.AddComponent<MusicController>();
-		music.tracks = new[] { Make.Clip("music_mission", 120f) };
-		music.successCue = Make.Clip("music_success", 4f);
-		music.failureCue = Make.Clip("music_failure", 4f);
+		MusicController music = Music();
 		ConfirmDialog dialog = TitleScene.Dialog();
 		AdjustAccelerometer calib = TitleScene.Calibration();
 

@@ -5,6 +5,7 @@
 // setup; the pilot videos; the aim point of the aimed bombs; hit particles on the ground.
 using System.Collections.Generic;
 using UnityEngine;
+using static MissionScenes;
 
 public static class WaveScene
 {
@@ -25,34 +26,16 @@ public static class WaveScene
 		Catalogue.PlaneManager();
 		Catalogue.WeaponManager();
 
-		GameObject ground = Make.Obj("Terrain");
-		ground.tag = "Terrain";
-		ground.layer = CombatPrefabs.Ground;
-		SphereCollider earth = ground.AddComponent<SphereCollider>();
-		earth.center = new Vector3(0, -100000, 0);
-		earth.radius = 100000;
+		GameObject ground = Ground();
 		HitableObject hitable = ground.AddComponent<HitableObject>();
 		hitable.hitName = HitNames.scenario;
 		hitable.hitParticle = hitParticle;
 
-		UIToolkit text = Layer("UIText"), gameplay = Layer("UIGameplay"), hangarEnd = Layer("UIHangarEnd");
-		UIManager ui = Make.Obj("UIManager").AddComponent<UIManager>();
-		ui.uiText = text;
-		ui.uiGameplay = gameplay;
-		ui.uiHangarEnd = hangarEnd;
-		ui.enemyNameColor = Color.white;
-		ui.enemyLifeNormColor = Color.green;
-		ui.enemyLifeDangerColor = Color.red;
+		UIManager ui = UI();
+		UIToolkit text = ui.uiText;
 
 		Vector3 start = new Vector3(0, 500, 0);
-		GameObject mover = Make.Obj("Mover", start);
-		Rigidbody moverBody = mover.AddComponent<Rigidbody>();
-		moverBody.useGravity = false;
-		moverBody.isKinematic = true;
-		mover.AddComponent<AudioSource>();
-		MoverController mc = mover.AddComponent<MoverController>();
-		mc.aimAssistMask = 1 << CombatPrefabs.EnemyLayer;
-		mc.boostAudio = Make.Clip("boost", 1f);
+		GameObject mover = Mover(start);
 
 		GameObject player = Player(start, mover);
 		// Both controllers start after the plane's weapons; the older one runs the mission.
@@ -60,8 +43,8 @@ public static class WaveScene
 		GameControllerBkp waves = gameObj.AddComponent<GameControllerBkp>();
 		waves.missionTime = 40;
 		// Two far points ahead, and one on the route that the plane is passing at the first wave.
-		waves.airSpawners = new[] { Point("Spawn1", new Vector3(1500, 800, 3500)), Point("Spawn2", new Vector3(0, 900, 9500)),
-			Point("Spawn3", new Vector3(0, 500, 800)) };
+		waves.airSpawners = new[] { Point("Spawn1", new Vector3(1500, 800, 3500), 0), Point("Spawn2", new Vector3(0, 900, 9500), 0),
+			Point("Spawn3", new Vector3(0, 500, 800), 0) };
 		waves.airEnemies = new[] { CombatPrefabs.Fighter, CombatPrefabs.Bomber };
 		waves.groundSpawners = new Transform[0];
 		waves.groundEnemies = new Transform[0];
@@ -110,49 +93,16 @@ public static class WaveScene
 		OldHud(ui, text);
 
 		Child("ArrowPointer", mover).AddComponent<ArrowPointerController>();
-		HUD hud = Make.Obj("HUD").AddComponent<HUD>();
-		hud.lifeProp = Make.Pct(45, 1, 10, 10);
-		hud.targetDestBottomProp = Make.Pct(30, 0, 40, 8);
-		hud.targetDestY = 0.25f;
-		hud.msgDuration = 2;
-		hud.tgtStarttLifeCol = Color.green;
-		hud.tgtEndLifeCol = Color.red;
-		LockTarget locker = Make.Obj("LockTarget").AddComponent<LockTarget>();
-		locker.maxDist = 3000;
-		locker.maxAngle = 60;
-		locker.lockAngle = 40;
-		locker.lockTime = 0.7f;
-		GameObject poolObj = Make.Obj("AmmoPool");
-		poolObj.AddComponent<AudioSource>();
-		AmmoPool pool = poolObj.AddComponent<AmmoPool>();
-		pool.playerBulletPrefab = CombatPrefabs.PlayerBullet;
-		pool.enemyBulletPrefab = CombatPrefabs.EnemyBullet;
-		pool.hitSound = Make.Clip("bullet_hit", 0.2f);
-		Make.Obj("ScoreManager").AddComponent<ScoreManager>();
-		Make.Obj("EnemyCameraControl").AddComponent<EnemyCameraControl>();
+		Combat();
 
 		Labels(chase, player);
 		Aim();
 		Video();
 
-		PilotMessages pilot = Make.Obj("PilotMessages").AddComponent<PilotMessages>();
-		pilot.incomingMissile = Group("Missile incoming!");
-		pilot.planeHit = Group("We're hit!");
-		pilot.planeHitHard = Group("Heavy damage!");
-		GameObject avatarObj = Make.Obj("AvatarPlayback");
-		avatarObj.AddComponent<AudioSource>();
-		AvatarPlayback avatar = avatarObj.AddComponent<AvatarPlayback>();
-		avatar.imgPropRct = Make.Pct(2, 70, 10, 10);
-		avatar.txtSpace = 0.2f;
-		avatar.txtXSize = 4;
+		Pilot();
 		Debrief();
 		Make.Obj("GameInput").AddComponent<GameInput>();
-		GameObject musicObj = Make.Obj("Music");
-		musicObj.AddComponent<AudioSource>();
-		MusicController music = musicObj.AddComponent<MusicController>();
-		music.tracks = new[] { Make.Clip("music_mission", 120f) };
-		music.successCue = Make.Clip("music_success", 4f);
-		music.failureCue = Make.Clip("music_failure", 4f);
+		MusicController music = Music();
 		game.confirmDial = TitleScene.Dialog();
 		game.music = music;
 		game.adjustAccel = TitleScene.Calibration();
@@ -164,7 +114,7 @@ public static class WaveScene
 		mission.scene = "WaveMission";
 		mission.waitForEventToEnd = true;
 		mission.msgOnFailed = true;
-		mission.failedMessage = Msg("Mission failed. Return to base.");
+		mission.failedMessage = Msg("Mission failed. Return to base.", AvtMessage.Icon.AWACS);
 		mission.objectives = new List<Objective>();
 		mission.targets = new List<DamageReceiver>();
 		mission.enemies = new List<EnemyContainer>();
@@ -175,46 +125,6 @@ public static class WaveScene
 		Place(CombatPrefabs.Fighter, "Wingman", new Vector3(500, 600, 2600), 0);
 		Place(CombatPrefabs.Bunker, "Bunker", new Vector3(0, 0, 2200), 0);
 		Place(CombatPrefabs.Bunker, "Depot", new Vector3(-400, 0, 2600), 0);
-	}
-
-	static GameObject Player(Vector3 start, GameObject mover)
-	{
-		GameObject player = Make.Obj("Player", start);
-		player.tag = "Player";
-		player.layer = CombatPrefabs.PlayerLayer;
-		AudioSource engine = player.AddComponent<AudioSource>();
-		engine.clip = Make.Clip("engine", 2f);
-		engine.loop = true;
-		player.AddComponent<Rigidbody>().useGravity = false;
-		player.AddComponent<SphereCollider>().radius = 6;
-		Child("Sounds", player).AddComponent<AudioSource>();
-		AudioSource gun = Child("MachinegunAudio", player).AddComponent<AudioSource>();
-		gun.clip = Make.Clip("machinegun", 1f);
-		gun.loop = true;
-		GameObject hitbox = Child("Hitbox", player);
-		hitbox.tag = "DestructiveCollider";
-		hitbox.layer = CombatPrefabs.PlayerHit;
-		SphereCollider hitSphere = hitbox.AddComponent<SphereCollider>();
-		hitSphere.isTrigger = true;
-		hitSphere.radius = 8;
-		AudioSource groundHit = Child("GroundHitSound", player).AddComponent<AudioSource>();
-		groundHit.clip = Make.Clip("ground_hit", 1f);
-		AirplaneMotion motion = player.AddComponent<AirplaneMotion>();
-		motion.target = mover;
-		motion.damp = 5;
-		motion.explosion = CombatPrefabs.Explosion;
-		motion.waterExplosion = CombatPrefabs.Explosion;
-		motion.damageSmoke = Particles("DamageSmoke", player);
-		motion.damageFire = Particles("DamageFire", player);
-		motion.metalHit = Particles("MetalHit", player);
-		motion.groundHitParticle = Particles("GroundHit", player);
-		motion.groundHitSound = groundHit;
-		motion.hitParticleRange = new Vector3(2, 1, 4);
-		AirplaneCombat combat = player.AddComponent<AirplaneCombat>();
-		combat.switchAmmo = Make.Clip("switch_weapon", 0.3f);
-		combat.noAmmo = Make.Clip("no_ammo", 0.3f);
-		player.AddComponent<MachineGun>().fireRate = 20;
-		return player;
 	}
 
 	// The older HUD on the object the wave controller hides when it pauses, and the newer HUD its
@@ -329,31 +239,6 @@ public static class WaveScene
 		return v;
 	}
 
-	static void Debrief()
-	{
-		EndMission end = Make.Obj("EndMission").AddComponent<EndMission>();
-		end.ejectedPilot = Make.Obj("EjectedPilot", new Vector3(0, 50, 0));
-		end.backgroundRct = Make.Pct(10, 8, 80, 84);
-		end.leftColumnProp = Make.Pct(18, 28, 40, 48);
-		end.rightColumnProp = Make.Pct(62, 28, 22, 48);
-		end.bgColor = new Color(0, 0, 0, 0.8f);
-		end.textColor = Color.white;
-		end.pointsColor = new Color(0.6f, 1, 0.6f);
-		end.titleColor = Color.white;
-		end.goldColor = new Color(1, 0.84f, 0);
-		end.failingColor = Color.red;
-		end.textProp = 0.004f;
-		end.showStatsInterval = 0.4f;
-		end.yOffset = 50;
-		end.badgeProp = 0.08f;
-		end.statsNames = new[] { "Enemies destroyed", "Mission score", "Killstreak", "Armor", "Mission reward", "Total" };
-		end.badgesNames = new[] { "Cadet", "Lieutenant", "Captain", "Major", "Ace" };
-		end.badgesFileNames = new[] { "badge0.png", "badge1.png", "badge2.png", "badge3.png", "badge4.png" };
-		end.enemiesKilledBonus = 1000;
-		end.killstreakBonus = 300;
-		end.remainingArmorBonus = 1000;
-	}
-
 	static void Prefabs()
 	{
 		if (aimPoint != null) return;
@@ -390,48 +275,4 @@ public static class WaveScene
 		particle.AddComponent<ParticleEmitter>();
 		hitParticle = EngineHost.Prefab(particle).transform;
 	}
-
-	static Transform Point(string name, Vector3 position) { return Make.Obj(name, position).transform; }
-
-	static void Place(Transform prefab, string name, Vector3 position, float heading)
-	{
-		Transform t = Object.Instantiate(prefab, position, Quaternion.Euler(0, heading, 0)) as Transform;
-		t.name = name;
-	}
-
-	static AvtMessage Msg(string text)
-	{
-		AvtMessage m = new AvtMessage();
-		m.msg = text;
-		m.icon = AvtMessage.Icon.AWACS;
-		m.duration = 2;
-		return m;
-	}
-
-	static MessageGroup Group(string text)
-	{
-		MessageGroup g = new MessageGroup();
-		g.messages = new[] { Msg(text) };
-		return g;
-	}
-
-	static GameObject Child(string name, GameObject parent)
-	{
-		GameObject go = Make.Obj(name, parent);
-		go.transform.localPosition = Vector3.zero;
-		go.transform.localRotation = Quaternion.identity;
-		return go;
-	}
-
-	static ParticleSystem Particles(string name, GameObject parent) { return Child(name, parent).AddComponent<ParticleSystem>(); }
-
-	static Camera Cam(string name, GameObject parent, Vector3 position, float pitch)
-	{
-		GameObject go = Child(name, parent);
-		go.transform.localPosition = position;
-		go.transform.localRotation = Quaternion.Euler(pitch, 0, 0);
-		return go.AddComponent<Camera>();
-	}
-
-	static UIToolkit Layer(string name) { return Make.Obj(name).AddComponent<UIToolkit>(); }
 }
