@@ -154,8 +154,10 @@ public class MissionRuleTests
 	[Fact]
 	public void A_won_mission_is_debriefed_and_saved_so_the_map_and_store_show_it_and_a_failed_one_saves_nothing()
 	{
+		// In the same run the plane takes off again and the mission is flown and won a second time.
 		Host h = Flown(Profile(1, "0:2", "pid0score\t1000"), "key T", "wait 16", "screen", Proceed, "wait 3", "screen",
-			"tap 512 384", "wait 2", "tap 410 435", "wait 2", "tap 968 54", "tap 968 54", "tap 968 54", "wait 1", "screen");
+			"tap 512 384", "wait 2", "tap 410 435", "wait 2", "tap 968 54", "tap 968 54", "tap 968 54", "wait 1", "screen",
+			"tap 512 675", "wait 1", "tap 939 660", "wait 7", "key Q", Next, "wait 1", Fire, "wait 3", Fire, "wait 16", "screen");
 		string[] rows = { "\"Enemies destroyed  0/2\" 184,215", "\"$0.00\" 634,215", "\"Mission score\" 184,276", "\"Killstreak  0\" 184,337",
 			"\"Armor  100%\" 184,399", "\"$2,000.00\" 634,399", "\"Mission reward\" 184,460", "\"$2,000.00\" 634,460", "\"Total\" 184,522",
 			"\"$4,000.00\" 634,522", "\"Rank: Lieutenant\" 512,467", "\"MISSION COMPLETED\" 512,609", "\"[Touch to Proceed]\" 512,642" };
@@ -168,6 +170,8 @@ public class MissionRuleTests
 		Before(h, "MISSION COMPLETED", "scene: MissionScreen", "mesh badge1 512,384", "mesh spot 275,573", "ui-text \"Interceptor\" 821,369");
 		Assert.DoesNotContain(h.Lines, l => l.Contains("Mission Locked\" 275,"));
 		Assert.Contains(h.Lines, l => l.StartsWith("mesh-text \"Accomplished\""));
+		Before(h, "ui-text \"Interceptor\"", "scene: Mission2", "ui-text \"Enemies destroyed  2/2\"");
+		Assert.DoesNotContain(h.Lines, l => l.StartsWith("error:"));
 
 		h = Flown(h, "key F11", "wait 5.5", "screen", Proceed, "wait 3");
 		Before(h, "scene: Mission2", "ui-text \"MISSION FAILED\"", "scene: MissionScreen");

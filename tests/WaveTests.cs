@@ -183,9 +183,11 @@ public class WaveSceneCallsTests
 		FlyUntil(2200);
 		Vector3 onBunker = Aim;
 		Transform aimed = Drop(WaveScene.AimBomb);
-		Frames(300);
+		// Each explosion where it is while it lasts.
+		List<Vector3> booms = new List<Vector3>();
+		for (int i = 0; i < 300; i++, Frames(1))
+			booms.AddRange(Object.FindObjectsOfType(typeof(ExplosionController)).Select(e => ((Component)e).transform.position));
 		Assert.False(free || aimed);
-		List<Vector3> booms = Object.FindObjectsOfType(typeof(ExplosionController)).Select(e => ((Component)e).transform.position).ToList();
 		Assert.Contains(booms, p => Vector3.Distance(p, empty) < 30);
 		Assert.Contains(onBunker, booms);
 		Assert.Equal(0, bunker.hitPointsLeft);

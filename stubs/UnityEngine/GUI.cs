@@ -92,7 +92,7 @@ namespace UnityEngine
 		static readonly GUISkin defaultSkin = new GUISkin();
 		static MonoBehaviour owner;
 		static int controlCount, drawOrder;
-		static readonly Dictionary<MonoBehaviour, int> depths = new Dictionary<MonoBehaviour, int>();
+		static readonly Dictionary<MonoBehaviour, int> depths = new Dictionary<MonoBehaviour, int>(ReferenceEqualityComparer.Instance);
 		static readonly List<Vector2> groups = new List<Vector2>();
 		static string hotControl, focusedControl, focusedName, nextName, firstTextField;
 		static readonly Dictionary<string, string> controlNames = new Dictionary<string, string>();

@@ -15,7 +15,14 @@ namespace UnityEngine
 		internal static AsyncOperation pendingAsync;
 		internal static int asyncFrame;
 
-		public static IEnumerable<GameObject> SceneObjects() { return scene.ToArray(); }
+		public static IEnumerable<GameObject> SceneObjects() { return scene.FindAll(go => !go.destroyed); }
+
+		// The stand-in's own lists remove by reference: destroyed objects all equal null, so List.Remove could take another.
+		internal static void RemoveSame<T>(List<T> list, T item) where T : class
+		{
+			int at = list.FindIndex(x => ReferenceEquals(x, item));
+			if (at >= 0) list.RemoveAt(at);
+		}
 
 		public static void Register(GameObject go)
 		{
@@ -28,8 +35,8 @@ namespace UnityEngine
 		public static void MakeAsset(GameObject go)
 		{
 			go.inScene = false;
-			scene.Remove(go);
-			builtWhileDeferred.Remove(go);
+			RemoveSame(scene, go);
+			RemoveSame(builtWhileDeferred, go);
 			foreach (Transform child in go.transform.children) MakeAsset(child.gameObject);
 		}
 
@@ -168,7 +175,7 @@ namespace UnityEngine
 				foreach (GameObject g in all)
 				{
 					g.destroyed = true;
-					scene.Remove(g);
+					RemoveSame(scene, g);
 				}
 				return;
 			}
@@ -182,7 +189,7 @@ namespace UnityEngine
 					Messages.Engine(mb, "OnDisable", null);
 				}
 				DestroyComponent(comp);
-				comp.gameObject.components.Remove(comp);
+				RemoveSame(comp.gameObject.components, comp);
 				return;
 			}
 			obj.destroyed = true;

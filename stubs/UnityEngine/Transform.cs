@@ -138,7 +138,7 @@ namespace UnityEngine
 		// Leaves the parent's children without touching the local values (used when destroying).
 		internal void DetachFromParent()
 		{
-			if (HasParent) parentField.children.Remove(this);
+			if (HasParent) Runtime.RemoveSame(parentField.children, this);
 			parentField = null;
 		}
 
