@@ -1,9 +1,9 @@
 /*
  * The chase-camera rig. Each LateUpdate it moves onto its target (the player's airplane) and
  * turns smoothly towards the target's heading, carrying its cameras, which sit behind and above
- * it as children. One of its cameras is on at a time and Switch moves to the next; the arrow
- * camera draws the objective arrows when enabled. EndMission stops the following and puts the rig
- * back at the origin, unturned, with cam1 on.
+ * it as children. One of its camera objects is active at a time and Switch moves to the next, as
+ * SwitchCamera does; the arrow camera draws the objective arrows when enabled. EndMission stops
+ * the following and puts the rig back at the origin, unturned, with cam1 on.
  */
 using UnityEngine;
 
@@ -30,7 +30,7 @@ public class FollowAirplane : MonoBehaviour
 		current = 0;
 		for (int i = cameras.Length - 1; i >= 0; i--)
 		{
-			if (cameras[i].enabled)
+			if (cameras[i].gameObject.activeSelf)
 				current = i;
 		}
 
@@ -76,7 +76,7 @@ public class FollowAirplane : MonoBehaviour
 		current = (current + 1) % cameras.Length;
 		for (int i = 0; i < cameras.Length; i++)
 		{
-			cameras[i].enabled = (i == current);
+			cameras[i].gameObject.SetActive(i == current);
 		}
 	}
 
@@ -106,11 +106,11 @@ public class FollowAirplane : MonoBehaviour
 
 		for (int i = 0; i < cameras.Length; i++)
 		{
-			cameras[i].enabled = (cameras[i] == cam1);
+			cameras[i].gameObject.SetActive(cameras[i] == cam1);
 			if (cameras[i] == cam1)
 				current = i;
 		}
-		cam1.enabled = true;
+		cam1.gameObject.SetActive(true);
 		EnableArrowCam(false);
 	}
 }

@@ -319,7 +319,7 @@ public static class MissionScenes
 		FollowAirplane follow = rig.AddComponent<FollowAirplane>();
 		Camera chase = Cam("ChaseCam", rig, new Vector3(0, 10, -40), 8);
 		Camera cockpit = Cam("CockpitCam", rig, new Vector3(0, 1.5f, 4), 0);
-		cockpit.enabled = false;
+		cockpit.gameObject.SetActive(false);
 		foreach (Camera c in new[] { chase, cockpit })
 		{
 			c.tag = "MainCamera";
@@ -329,6 +329,7 @@ public static class MissionScenes
 		follow.target = player.transform;
 		follow.cam1 = chase;
 		follow.cameras = new[] { chase, cockpit };
+		rig.AddComponent<SwitchCamera>().cameraList = new[] { chase.gameObject, cockpit.gameObject };
 		MovementEffect lines = Child("SpeedLines", chase.gameObject).AddComponent<MovementEffect>();
 		lines.inner = Child("Inner", lines.gameObject);
 		lines.outer = Child("Outer", lines.gameObject);
