@@ -4,8 +4,8 @@ using UnityEngine;
 
 public static class CombatPrefabs
 {
-	// Layers (Water is layer 4 of the engine's names).
-	public const int Water = 4, Ground = 9, PlayerLayer = 10, PlayerHit = 11, EnemyLayer = 12, PlayerWeapon = 13,
+	// Layers (Water is layer 4 of the engine's names; the HUD's sprites lie on UILayer).
+	public const int Water = 4, UILayer = 8, Ground = 9, PlayerLayer = 10, PlayerHit = 11, EnemyLayer = 12, PlayerWeapon = 13,
 		EnemyWeapon = 14, Zones = 15;
 
 	public const int PlayerWeaponMask = 1 << EnemyLayer | 1 << Ground | 1 << Water;
@@ -208,6 +208,7 @@ public static class CombatPrefabs
 		ec.camObj.transform.localPosition = new Vector3(0, 5, -40);
 		Camera c = ec.camObj.AddComponent<Camera>();
 		c.pixelRect = new Rect(150, 320, 200, 150);
+		c.cullingMask = ~(1 << UILayer);
 		c.enabled = false;
 		return go;
 	}

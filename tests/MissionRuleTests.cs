@@ -183,8 +183,11 @@ public class MissionRuleTests
 	[Fact]
 	public void The_last_mission_won_the_first_time_plays_the_ending_then_the_debrief_and_only_once()
 	{
-		Host h = Flown(Profile(3, "0:0;1:0;2:0"), "key T", "wait 30", "screen", Proceed, "wait 8", "screen", Proceed, "wait 3", "screen");
-		Before(h, "audio: play music_ending", "ui-text \" \\n\\n           The war is over.\\n\\n           The squadron flies home.\" 82,77",
+		// The ending's three pictures, 4 s each from about 8 s after the win, then its words.
+		Host h = Flown(Profile(3, "0:0;1:0;2:0"), "key T", "wait 10", "screen", "wait 4", "screen", "wait 4", "screen", "wait 12", "screen",
+			Proceed, "wait 8", "screen", Proceed, "wait 3", "screen");
+		Before(h, "audio: play music_ending", "mesh ending1 512,384", "mesh ending2 512,384", "mesh ending3 512,384",
+			"ui-text \" \\n\\n           The war is over.\\n\\n           The squadron flies home.\" 82,77",
 			"ui-text \"[ Touch to Proceed ]\" 870,760", "ui-text \"GAME COMPLETED\" 512,609", "scene: MissionScreen");
 		Assert.Contains("pid0finished\t1\n", h.PrefsText);
 		// Every mission open on the map.

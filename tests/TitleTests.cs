@@ -75,7 +75,7 @@ public class TitleTests
 	[Fact]
 	public void A_tap_skips_the_logo_without_pressing_the_title_and_a_second_visit_has_no_logo()
 	{
-		Host h = new Host().Run("wait 1", Start, "frames 3", "screen", "scene TitleScreen", "frames 2", "screen");
+		Host h = new Host().Run("wait 1", Start, "frames 3", "screen", "scene TitleScreen", "frames 1", "screen");
 		List<string> s = Screens(h);
 		Assert.Equal(2, s.Count);
 		Assert.All(s, screen => Assert.Contains(TitleButtons, screen));
@@ -115,8 +115,10 @@ public class TitleTests
 	[Fact]
 	public void Options_saved_by_Back_are_as_left_after_a_restart()
 	{
+		// A tap on the slider's track moves it there; a drag past its end takes it to the top.
 		Host h = new Host().Run(Steps(Options, SoundOff, MusicOff, Invert, CloudsOff, Accel, Calibrate,
-			"down 800 499", "move 1000 499", "up", OptBack));
+			"tap 584 499", "screen", "down 800 499", "move 1000 499", "up", OptBack));
+		Assert.Contains("gui-slider 4 154,476 717x46", Screens(h).Single());
 		foreach (string kv in new[] { "optClouds\t0", "optControl\t1", "optInvertY\t1", "optMusic\t0", "optSensitivity\t6", "optSound\t0" })
 			Assert.Contains(kv, h.PrefsText);
 		h.Run(Steps(Options, "screen", MusicOn));

@@ -468,9 +468,11 @@ public static class MissionScenes
 		e.betweenMessagesInterval = 1.5f;
 		e.audioSrc = e.gameObject.AddComponent<AudioSource>();
 		e.audioSrc.clip = Make.Clip("music_ending", 30f);
-		e.cam = Make.Obj("EndingCam").AddComponent<Camera>();
+		// Away from the mission's world, drawn over the mission's cameras.
+		e.cam = Make.Obj("EndingCam", new Vector3(0, -10000, 0)).AddComponent<Camera>();
+		e.cam.depth = 1;
 		e.cam.gameObject.SetActive(false);
-		e.panel = Make.Obj("EndingPanel");
+		e.panel = Make.Obj("EndingPanel", new Vector3(0, -10000, 5));
 		e.panelRenderer = e.panel.AddComponent<MeshRenderer>();
 		e.panelRenderer.material = new Material();
 		e.panel.SetActive(false);

@@ -9,7 +9,7 @@ using static MissionScenes;
 
 public static class WaveScene
 {
-	const int UILayer = 8;
+	const int UILayer = CombatPrefabs.UILayer;
 
 	static Transform aimPoint, aimBomb, freeFallBomb, hitParticle;
 

@@ -1,8 +1,9 @@
 // Stand-in for Unity's Camera: a perspective or orthographic projection (screen origin bottom-left,
 // z = distance along forward), Camera.main, OnBecameVisible/OnBecameInvisible for what Camera.main
-// sees, and what it draws.
+// sees, and what each camera draws.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -141,25 +142,32 @@ namespace UnityEngine
 				if (!go.destroyed) Messages.Send(go, "OnBecameVisible", null);
 		}
 
-		// What Camera.main draws of the visible objects, for the screen print, behind what the UI
-		// layers and the GUI draw over it, at the point each object projects to (GUI pixels from the
-		// top-left): a TextMesh's text, else the renderer's texture (its material's name without one).
+		// What each enabled camera draws, in depth order, for the screen print, behind what the UI
+		// layers and the GUI draw over it: each active object with an enabled Renderer on a layer of
+		// the camera's cullingMask whose position lies in the camera's view, at the point it projects
+		// to (GUI pixels from the top-left): a TextMesh's text, else the renderer's texture (its
+		// material's name without one).
 		internal static void Draw()
 		{
-			Camera cam = main;
-			if (ReferenceEquals(cam, null)) return;
+			List<Camera> cams = new List<Camera>();
+			foreach (Object o in FindObjectsOfType(typeof(Camera)))
+				if (((Camera)o).enabled) cams.Add((Camera)o);
+			cams = cams.OrderBy(c => c.depth).ToList();
 			List<string> lines = new List<string>();
-			foreach (GameObject go in Runtime.SceneObjects())
-			{
-				if (go.destroyed || !go.activeInHierarchy || !visible.Contains(go)) continue;
-				Vector3 p = cam.WorldToScreenPoint(go.transform.position);
-				string at = (int)Math.Round(p.x) + "," + (int)Math.Round(Screen.height - p.y);
-				TextMesh text = go.GetComponent<TextMesh>();
-				Material m = go.GetComponent<Renderer>().material;
-				if (!ReferenceEquals(text, null)) lines.Add("mesh-text " + GUI.Quote(text.text) + " " + at);
-				else if (!ReferenceEquals(m, null))
-					lines.Add("mesh " + (ReferenceEquals(m.mainTexture, null) ? m.name : m.mainTexture.name) + " " + at);
-			}
+			foreach (Camera cam in cams)
+				foreach (GameObject go in Runtime.SceneObjects())
+				{
+					if (!go.activeInHierarchy || !HasEnabledRenderer(go) || (cam.cullingMask & 1 << go.layer) == 0) continue;
+					Vector3 v = cam.WorldToViewportPoint(go.transform.position);
+					if (v.z <= 0f || v.x < 0f || v.x > 1f || v.y < 0f || v.y > 1f) continue;
+					Vector3 p = cam.WorldToScreenPoint(go.transform.position);
+					string at = (int)Math.Round(p.x) + "," + (int)Math.Round(Screen.height - p.y);
+					TextMesh text = go.GetComponent<TextMesh>();
+					Material m = go.GetComponent<Renderer>().material;
+					if (!ReferenceEquals(text, null)) lines.Add("mesh-text " + GUI.Quote(text.text) + " " + at);
+					else if (!ReferenceEquals(m, null))
+						lines.Add("mesh " + (ReferenceEquals(m.mainTexture, null) ? m.name : m.mainTexture.name) + " " + at);
+				}
 			EngineHost.drawn.InsertRange(0, lines);
 		}
 

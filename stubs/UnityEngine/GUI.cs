@@ -260,8 +260,9 @@ namespace UnityEngine
 		{
 			string id = NextId();
 			Rect screen = ToScreen(position);
-			Press(id, screen, false);
-			if (hotControl == id && (Input.PointerHeld || Input.ReleasedThisFrame) && screen.width > 0)
+			// A click on the track moves the thumb there too.
+			bool clicked = Press(id, screen, false);
+			if ((clicked || hotControl == id && (Input.PointerHeld || Input.ReleasedThisFrame)) && screen.width > 0)
 			{
 				float t = Math.Max(0f, Math.Min(1f, (Input.GuiPointer.x - screen.x) / screen.width));
 				value = leftValue + t * (rightValue - leftValue);

@@ -276,6 +276,8 @@ namespace UnityEngine
 			Animation.Tick();
 			Camera.UpdateVisibility();
 			ForEachScript(mb => Messages.Engine(mb, "LateUpdate", null), true);
+			// As in Unity, what was destroyed during the update goes before the frame is drawn.
+			ProcessDestroys();
 			Camera.Draw();
 
 			GUI.RunFrame();
