@@ -81,6 +81,8 @@ public class FlightTests
 		Assert.True(inverted[1] > after[1] + 50, "inverted, stick up pulls the nose up: " + inverted[1]);
 	}
 
+	const string GamePad = "optControl\t2\n";
+
 	// The gamepad scheme: an axis held at 0.3 for half a second, then a second to settle.
 	static string[] Pad(string axis) { return new[] { "wait 1", "axis " + axis + " 0.3", "wait 0.5", "axis " + axis + " 0", "wait 1", "screen" }; }
 
@@ -88,12 +90,12 @@ public class FlightTests
 	public void Gamepad_axes_steer_and_its_buttons_fire_switch_weapons_and_views_and_pause()
 	{
 		// Flying on untouched, the bunker's marker stays at x 488 and sinks to y 377.
-		int[] right = Marker(Screens(Fly(WithPrefs("optControl\t2\n"), "Mission2", Pad("Horizontal")))[0]);
+		int[] right = Marker(Screens(Fly(WithPrefs(GamePad), "Mission2", Pad("Horizontal")))[0]);
 		Assert.True(right[0] < 438, "turning right, the bunker drifts left: " + right[0]);
-		int[] up = Marker(Screens(Fly(WithPrefs("optControl\t2\n"), "Mission2", Pad("Vertical")))[0]);
+		int[] up = Marker(Screens(Fly(WithPrefs(GamePad), "Mission2", Pad("Vertical")))[0]);
 		Assert.True(up[1] < 327, "stick up pushes the nose down: " + up[1]);
 
-		Host h = Fly(WithPrefs("optControl\t2\n"), "Mission2", "wait 1", "button Canon", "button Boost", "key Q", "button Missile",
+		Host h = Fly(WithPrefs(GamePad), "Mission2", "wait 1", "button Canon", "button Boost", "key Q", "button Missile",
 			"button NextWeapon", "screen", "button PrevWeapon", "frames 2", "screen", "button Camera", "frames 2", "screen",
 			"button Map", "button Pause", "wait 0.5", "screen");
 		Assert.DoesNotContain(h.Lines, l => l.StartsWith("error:"));

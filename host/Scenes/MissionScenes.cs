@@ -469,10 +469,11 @@ public static class MissionScenes
 		e.audioSrc = e.gameObject.AddComponent<AudioSource>();
 		e.audioSrc.clip = Make.Clip("music_ending", 30f);
 		// Away from the mission's world, drawn over the mission's cameras.
-		e.cam = Make.Obj("EndingCam", new Vector3(0, -10000, 0)).AddComponent<Camera>();
+		Vector3 away = new Vector3(0, -10000, 0);
+		e.cam = Make.Obj("EndingCam", away).AddComponent<Camera>();
 		e.cam.depth = 1;
 		e.cam.gameObject.SetActive(false);
-		e.panel = Make.Obj("EndingPanel", new Vector3(0, -10000, 5));
+		e.panel = Make.Obj("EndingPanel", away + Vector3.forward * 5);
 		e.panelRenderer = e.panel.AddComponent<MeshRenderer>();
 		e.panelRenderer.material = new Material();
 		e.panel.SetActive(false);

@@ -125,9 +125,7 @@ namespace UnityEngine
 			foreach (GameObject go in Runtime.SceneObjects())
 			{
 				if (go.destroyed || !go.activeInHierarchy || !HasEnabledRenderer(go)) continue;
-				if (ReferenceEquals(cam, null)) continue;
-				Vector3 v = cam.WorldToViewportPoint(go.transform.position);
-				if (v.z <= 0f || v.x < 0f || v.x > 1f || v.y < 0f || v.y > 1f) continue;
+				if (ReferenceEquals(cam, null) || !cam.Sees(go.transform.position)) continue;
 				now.Add(go);
 				if (!visible.Contains(go)) became.Add(go);
 			}
@@ -149,17 +147,12 @@ namespace UnityEngine
 		// material's name without one).
 		internal static void Draw()
 		{
-			List<Camera> cams = new List<Camera>();
-			foreach (Object o in FindObjectsOfType(typeof(Camera)))
-				if (((Camera)o).enabled) cams.Add((Camera)o);
-			cams = cams.OrderBy(c => c.depth).ToList();
 			List<string> lines = new List<string>();
-			foreach (Camera cam in cams)
+			foreach (Camera cam in FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).OrderBy(c => c.depth))
 				foreach (GameObject go in Runtime.SceneObjects())
 				{
 					if (!go.activeInHierarchy || !HasEnabledRenderer(go) || (cam.cullingMask & 1 << go.layer) == 0) continue;
-					Vector3 v = cam.WorldToViewportPoint(go.transform.position);
-					if (v.z <= 0f || v.x < 0f || v.x > 1f || v.y < 0f || v.y > 1f) continue;
+					if (!cam.Sees(go.transform.position)) continue;
 					Vector3 p = cam.WorldToScreenPoint(go.transform.position);
 					string at = (int)Math.Round(p.x) + "," + (int)Math.Round(Screen.height - p.y);
 					TextMesh text = go.GetComponent<TextMesh>();
@@ -169,6 +162,13 @@ namespace UnityEngine
 						lines.Add("mesh " + (ReferenceEquals(m.mainTexture, null) ? m.name : m.mainTexture.name) + " " + at);
 				}
 			EngineHost.drawn.InsertRange(0, lines);
+		}
+
+		// The position lies in the camera's view, in front of it.
+		bool Sees(Vector3 position)
+		{
+			Vector3 v = WorldToViewportPoint(position);
+			return !(v.z <= 0f || v.x < 0f || v.x > 1f || v.y < 0f || v.y > 1f);
 		}
 
 		static bool HasEnabledRenderer(GameObject go)
