@@ -43,6 +43,7 @@ public class AirplaneMenuSelection : MonoBehaviour {
         if (AirplaneMenuSelection.instance != null)
         {
             Destroy(gameObject);
+            return;
         }
         AirplaneMenuSelection.instance = this;
     }

@@ -98,7 +98,10 @@ public class AirplaneStore : MonoBehaviour {
 	
 	void Awake () {
 		if (instance != null) //if there's already an instance then destroy this componente since there 
+		{
 			Destroy(this.gameObject); // be no more than one
+			return;
+		}
 		
 		instance = this;
 		state = StoreState.CLOSED;

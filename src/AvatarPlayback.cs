@@ -35,7 +35,7 @@ public class AvatarPlayback : MonoBehaviour
 	
 	void Awake()
 	{
-		if(instance!=null) Destroy(gameObject);
+		if(instance!=null) { Destroy(gameObject); return; }
 		instance=this;
 		messages=new Queue<AvtMessage>();
 		audios=GetComponent<AudioSource>();

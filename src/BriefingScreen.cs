@@ -68,7 +68,10 @@ public class BriefingScreen : MonoBehaviour
 	void Awake()
 	{
 		if(instance)
+		{
 			Destroy(gameObject);
+			return;
+		}
 		
 		instance = this;
 		

@@ -69,7 +69,10 @@ public class EndMission : MonoBehaviour {
 	void Awake()
 	{
 		if(instance!=null)
+		{
 			Destroy(gameObject);
+			return;
+		}
 		
 		instance = this;
 	}

@@ -42,7 +42,10 @@ public class EndingSequence : MonoBehaviour {
 	void Awake()
 	{
 		if(instance!=null)
+		{
 			Destroy(gameObject);
+			return;
+		}
 		
 		instance = this;
 	}

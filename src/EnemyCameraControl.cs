@@ -14,6 +14,7 @@ public class EnemyCameraControl : MonoBehaviour {
   void Awake() {
     if (instance != null) {
       Destroy(this.gameObject);
+      return;
     }
 
     instance = this;

@@ -70,8 +70,8 @@ public class GameControllerBkp : MonoBehaviour
 		
 		waves = Player.Instance.MissionsCompleted + 1;
 
-		isMobile = Application.platform != RuntimePlatform.Android
-				&& Application.platform != RuntimePlatform.IPhonePlayer;
+		isMobile = Application.platform == RuntimePlatform.Android
+				|| Application.platform == RuntimePlatform.IPhonePlayer;
 	}
 	
 	GameObject radarCameraObj;

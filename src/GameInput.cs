@@ -50,7 +50,10 @@ public class GameInput : MonoBehaviour
 	void Awake()
 	{
 		if (instance != null)
+		{
 			Destroy(this.gameObject);
+			return;
+		}
 		
 		instance = this;
 	}

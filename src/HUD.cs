@@ -57,6 +57,7 @@ public class HUD : MonoBehaviour
     {
         if (instance) {
             UnityEngine.GameObject.Destroy(this.gameObject);
+            return;
         }
         instance = this;
     }

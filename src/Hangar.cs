@@ -77,6 +77,7 @@ public class Hangar : MonoBehaviour {
         if (Hangar.instance != null)
         {
             Destroy(gameObject);
+            return;
         }
         Hangar.instance = this;
     }

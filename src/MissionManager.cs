@@ -30,7 +30,7 @@ public partial class MissionManager : MonoBehaviour
 
     void Awake()
     {
-        if (instance != null) Destroy(this.gameObject);
+        if (instance != null) { Destroy(this.gameObject); return; }
         instance = this;
         if (missionConfig != null) LoadMissionConfig();
 

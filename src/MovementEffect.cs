@@ -14,6 +14,7 @@ public class MovementEffect : MonoBehaviour {
   void Awake() {
     if (instance != null) {
       Destroy(this.gameObject);
+      return;
     }
 
     instance = this;

@@ -65,7 +65,10 @@ public class PilotMessages : MonoBehaviour {
 	void Awake()
 	{
 		if(instance!=null)
+		{
 			Destroy(gameObject);
+			return;
+		}
 		
 		instance = this;
 	}

@@ -52,6 +52,7 @@ public class PlaneManager : MonoBehaviour
 		if (Instance != null)
 		{
 			Destroy(gameObject);
+			return;
 		}
 
 		instance = this;

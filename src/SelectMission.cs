@@ -44,7 +44,7 @@ public class SelectMission : MonoBehaviour
 
     void Awake()
     {
-        if (instance != null) Destroy(this.gameObject);
+        if (instance != null) { Destroy(this.gameObject); return; }
         instance = this;
     }
 

@@ -27,7 +27,7 @@ public class SkyboxAssembler : MonoBehaviour
 	{
 		Cubemap cube;
 
-		cube = new Cubemap(2, TextureFormat.DXT1, false);
+		cube = new Cubemap(2, TextureFormat.RGBA32, false);
 		cube.name = "SkyBox_CubeMap";
 		cube.filterMode = FilterMode.Bilinear;
 

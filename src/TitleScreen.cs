@@ -40,8 +40,10 @@ public static TitleScreen Instance{
 private bool showAd;
 
 void Awake () {
-  if(instance != null)
+  if(instance != null) {
    Destroy(gameObject);
+   return;
+  }
   
   instance = this;
   enabled = !LogoScreen.firstShow;

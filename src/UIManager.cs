@@ -32,7 +32,7 @@ public class UIManager : MonoBehaviour
 
     void Awake()
     {
-        if (instance != null) Destroy(this.gameObject);
+        if (instance != null) { Destroy(this.gameObject); return; }
         instance = this;
     }
 

@@ -120,6 +120,7 @@ public class WeaponsStore : MonoBehaviour
 		if (instance != null)
 		{
 			Destroy(gameObject);
+			return;
 		}
 	
 		instance = this;

@@ -3,13 +3,14 @@ using UnityEngine;
 using Xunit;
 
 // The missions and store configuration (src/Resources) through a MissionManager built in this
-// process as the loading screen's is. The tests share the game's singletons, so each sets what it
-// reads.
+// process as the loading screen's is, the previous one destroyed first. The tests share the game's
+// singletons, so each sets what it reads.
 public class MissionConfigTests
 {
 	static MissionManager Manager()
 	{
 		MissionManager m = null;
+		if (MissionManager.Instance) Object.DestroyImmediate(MissionManager.Instance.gameObject);
 		EngineHost.Build(() =>
 		{
 			m = new GameObject("MissionManager").AddComponent<MissionManager>();
