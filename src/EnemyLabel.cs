@@ -346,8 +346,8 @@ public class EnemyLabel : MonoBehaviour
     
     /// <summary>
     /// Creates a marker on the UI layer at the enemy's projected position. Enemies in the target
-    /// list get a different sprite frame and their index is stored in targetSpriteId; while locked,
-    /// an extra sprite is added.
+    /// list get a different sprite frame and the primary's index is stored in targetSpriteId; while
+    /// locked, an extra sprite is added.
     /// </summary>
     private void AddSprite(GameObject enemy)
     {
@@ -363,7 +363,8 @@ public class EnemyLabel : MonoBehaviour
         } else {
             sprite = CSpriteManager.Instance.AddSprite(tmp, 130, 130, 35, 36, 36, 36, false);
             this.spriteList.Add(sprite);
-            targetSpriteId = spriteList.IndexOf(sprite);
+            if (enemy == this.Target)
+                targetSpriteId = spriteList.IndexOf(sprite);
             if (this.IsTargetLocked) {
                 sprite = CSpriteManager.Instance.AddSprite(tmp, 130, 130, 40, 121, 40, 40, false);
                 this.spriteList.Add(sprite);
@@ -371,7 +372,6 @@ public class EnemyLabel : MonoBehaviour
         }
 
         tmp.transform.position += Vector3.up * 70.0f;
-        this.spriteList.Add(sprite);
     }
     
     /// <summary>
@@ -495,12 +495,14 @@ public class EnemyLabel : MonoBehaviour
 
     /// <summary>
     /// Slides the lock sprite toward the primary target's marker and sets the lock once it is
-    /// close. After the lock is set, the next call unregisters the lock sprite and sets it to null.
+    /// close. After the lock is set, the next call destroys and unregisters the lock sprite and sets
+    /// it to null.
     /// </summary>
     private void MoveLock()
     {
         if (this.IsTargetLocked) {
             if (lockSprite != null) {
+                UnityEngine.GameObject.Destroy(lockSprite.client);
                 CSpriteManager.Instance.RemoveSprite(lockSprite);
             }
             lockSprite = null;

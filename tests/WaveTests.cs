@@ -100,7 +100,8 @@ public class WaveTests
 	[Fact]
 	public void Enemy_labels_mark_the_enemies_lock_the_nearest_matching_and_F10_destroys_the_locked_one()
 	{
-		Host h = Run(null, "wait 1", "screen", Prev, "key F10", "wait 1", "screen", Next, Next, "key F10", "wait 5.2", "screen");
+		Host h = Run(null, "wait 1", "screen", Prev, "key F10", "wait 1", "screen", Next, Next, "key F10", "wait 4.5", "screen", "wait 0.7",
+			"screen");
 		List<List<string>> s = Screens(h);
 		// The bunker, straight ahead, is the nearest.
 		Assert.Equal(2, Count(s[0], "sprite uv:0,36"));
@@ -109,10 +110,12 @@ public class WaveTests
 		// With the rockets F10 passes the target by.
 		Assert.Equal(4, Count(s[1], "sprite"));
 		Assert.DoesNotContain(s[1], l => l.StartsWith("ui-sprite TargetDestroyed"));
+		// The bunker passed, the multi-missile's lock slides up to the Wingman, its primary, not to the depot.
+		Assert.Contains(s[2], l => l.StartsWith("sprite uv:0,121 446,2"));
 		// The bunker gone, the multi-missile locks both others.
-		Assert.Equal(2, Count(s[2], "sprite uv:35,36"));
-		Assert.Equal(2, Count(s[2], "sprite uv:40,121"));
-		Assert.Equal(0, Count(s[2], "sprite uv:0,36"));
+		Assert.Equal(2, Count(s[3], "sprite uv:35,36"));
+		Assert.Equal(2, Count(s[3], "sprite uv:40,121"));
+		Assert.Equal(0, Count(s[3], "sprite uv:0,36"));
 
 		// The air-to-ground missile locks the depot only.
 		Host ground = Run(null, "wait 1", Next, Next, Next, "key F10", "wait 5.2", "screen");
