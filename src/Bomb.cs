@@ -31,7 +31,7 @@ public class Bomb : MonoBehaviour {
 		this.target = target;
 		camObj.parent = null;
 		camObj.transform.position = target.position;
-		camObj.transform.position += Vector3.up * (target.position.y + camHeigth);
+		camObj.transform.position += Vector3.up * camHeigth;
 		camObj.eulerAngles = new Vector3(90, 0, 0);
 		
 		if (lastActive)

@@ -46,7 +46,7 @@ public class BombController : MonoBehaviour
         RaycastHit info;
         if (Physics.Linecast(start, transform.position, out info, mask))
         {
-            if (transform.position.y <= 0)
+            if (transform.position.y <= info.point.y)
             {
                 Transform d = Instantiate(explosionPrefab, impactPoint, Quaternion.FromToRotation(Vector3.up, info.normal)) as Transform;
 

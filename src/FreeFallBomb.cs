@@ -28,7 +28,7 @@ public class FreeFallBomb : MonoBehaviour {
 		this.speed = speed;
 		camObj.parent = null;
 		camObj.transform.position = target;
-		camObj.transform.position += Vector3.up * (target.y + camHeigth);
+		camObj.transform.position += Vector3.up * camHeigth;
 		camObj.eulerAngles = new Vector3(90, 0, 0);
 		
 		if (lastActive)

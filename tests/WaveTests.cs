@@ -199,6 +199,13 @@ public class WaveSceneCallsTests
 		HitableObject ground = GameObject.Find("Terrain").GetComponent<HitableObject>();
 		ground.Hit(onBunker);
 		Assert.Equal(onBunker, GameObject.Find("HitParticle(Clone)").transform.position);
+
+		// On ground above zero the aimed bomb explodes too.
+		ground.transform.position = Vector3.up * 100;
+		Frames(2);
+		Transform high = Drop(WaveScene.AimBomb);
+		Frames(300);
+		Assert.False(high);
 	}
 
 	[Fact]
