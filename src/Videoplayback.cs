@@ -21,7 +21,7 @@ public class VideoPlayback : MonoBehaviour {
 	public CVideo videoMissionAccomplished;
 	public Texture2D staticPilotTex, windowFrame;
 	
-	bool isPlaying = false, readyToPlay = true;
+	bool isPlaying = false, readyToPlay = true, isPaused = false;
 	public bool bAutoPlay = true;
 	float startTime;
 	
@@ -136,8 +136,8 @@ public class VideoPlayback : MonoBehaviour {
 			if (videoQueue[i].timeStamp >= Time.time - 5.0f || videoQueue[i].vEvent == VideoEvent.MISION_COMPLETE) {
 				lastVE = (int)videoQueue[i].vEvent;
 				PlayVideoItem (videoQueue[i].vEvent);
-				// Block while playing
-				while(audio.isPlaying) {
+				// Block while playing or paused
+				while(audio.isPlaying || isPaused) {
 					yield return new WaitForEndOfFrame();
 				}
 			}
@@ -217,11 +217,13 @@ public class VideoPlayback : MonoBehaviour {
 	 */
 	
 	public void PauseVideo () {
+		isPaused = true;
 		if (audio.isPlaying)
 			audio.Pause();
 	}
 	
 	public void UnpauseVideo() {
+		isPaused = false;
 		if (isPlaying)
 			if (audio != null) {
 				audio.Play();
@@ -237,6 +239,7 @@ public class VideoPlayback : MonoBehaviour {
 		readyToPlay = false;
 		isPlaying = false;
 		videoQueue.Clear();
+		StopAllCoroutines();
 		StopVideo();
 	}
 }

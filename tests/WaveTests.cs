@@ -227,8 +227,8 @@ public class WaveSceneCallsTests
 			Assert.DoesNotContain(EngineHost.Drawn, l => l.StartsWith("gui-texture pilot_static"));
 		}
 
-		// The pause stops the clip and its window; after it the next event plays (the paused clip
-		// counted as ended, so it does not come back).
+		// The pause stops the clip and its window; after it the paused clip comes back, then the next
+		// event plays.
 		video.PlayVideo(VideoEvent.PLANE_HIT);
 		Frames(2);
 		Key(KeyCode.Escape);
@@ -239,6 +239,13 @@ public class WaveSceneCallsTests
 		video.PlayVideo(VideoEvent.INCOMING_MISSILE);
 		Frames(2);
 		Assert.True(video.audio.isPlaying);
+		Assert.Contains(EngineHost.Drawn, l => l.StartsWith("gui-label \"We got hit!\""));
+		Frames(65);
 		Assert.Contains(EngineHost.Drawn, l => l.StartsWith("gui-label \"Incoming missile!\""));
+
+		// Aborted while a queued clip plays, the queue ends without an error.
+		video.AbortVideo();
+		Frames(2);
+		Assert.DoesNotContain(output, l => l.StartsWith("error: ArgumentOutOfRange"));
 	}
 }
