@@ -94,7 +94,7 @@ public class Button3D : MonoBehaviour {
 		if(rect.width < 0)
 			return;
 		
-		if (!rect.Contains(tch.position))
+		if (!pressed && !rect.Contains(tch.position))
 			return;
 		
 		if(pressed )

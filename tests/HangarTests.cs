@@ -61,6 +61,10 @@ public class HangarTests
 		// Back from the briefing saves the choice, and the map turns to it.
 		Assert.Contains("pid0next\t1\n", h.PrefsText);
 		Assert.Contains("mesh spot 512,384", s[2]);
+
+		// A press on the spot slid off before the lift lets go of it: the next tap hides the dialog.
+		h = new Host().Run("scene MissionScreen", "wait 2", "down 512 384", "move 700 200", "up", "wait 2", "tap 307 384", "wait 1");
+		Assert.Equal(2, h.Lines.Count(l => l == "audio: play click"));
 	}
 
 	[Fact]
