@@ -1,6 +1,7 @@
 /*
  * Loops forever through the offsets array, setting the main texture offset of the renderer's
- * material to each entry in turn and waiting 1/fps seconds between frames.
+ * material to each entry in turn and waiting 1/fps seconds between frames; an empty array ends
+ * the loop at once.
  */
 using UnityEngine;
 using System.Collections;
@@ -38,7 +39,7 @@ public class TextureAnim : MonoBehaviour {
   }
 
   public IEnumerator CPlay() {
-    while(true) {
+    while(offsets.Length > 0) {
       for (int i = 0; i < offsets.Length; i++)
       {
         rend.material.SetTextureOffset("_MainTex", offsets[i]);
