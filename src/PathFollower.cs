@@ -50,6 +50,10 @@ public class PathFollower : MonoBehaviour
     {
         if (follow)
         {
+            // The height is pinned, so the waypoint is taken at the starting height too.
+            if (dontChangeY)
+                desiredPosition.y = inicialPosition.y;
+
             if (Vector3.Distance(transf.position, desiredPosition) > wptPrecision)
             {
                 if (smoothRotation)
