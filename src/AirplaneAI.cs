@@ -96,7 +96,7 @@ public class AirplaneAI : EnemyAI {
         yaw +=controlAgility*Time.deltaTime;
 	 }else if(targetYaw==0){
 	 //equalize yaw, aproximate clamping with limit
-        if(yaw<0&&yaw<limitYaw)
+        if(yaw<0&&yaw<-limitYaw)
          yaw+=controlAgility*Time.deltaTime; 
         else if(yaw>0&&yaw>limitYaw)
          yaw-=controlAgility*Time.deltaTime; 
@@ -120,7 +120,7 @@ public class AirplaneAI : EnemyAI {
 	 }else if(targetPitch>0&&pitch<targetPitch){
         pitch +=controlAgility*Time.deltaTime;
 	 }else if(targetPitch==0){ //equalize pitch, aproximate clamping with limit
-        if(pitch<0&&pitch<limitPitch)
+        if(pitch<0&&pitch<-limitPitch)
          pitch+=controlAgility*Time.deltaTime; 
         else if(pitch>0&&pitch>limitPitch)
          pitch-=controlAgility*Time.deltaTime; 
