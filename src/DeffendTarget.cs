@@ -62,7 +62,7 @@ public class DeffendTarget : MonoBehaviour {
         {
             AvatarPlayback.Instance.Play(messages[test]);
             test++;
-            if (test > 4)
+            if (test >= messages.Length)
                 test = 0;
         }
 	}
