@@ -1,6 +1,6 @@
 /*
- * Plays the next line of its group when a Player-tagged collider enters the trigger, then
- * deactivates its object so it fires once.
+ * Plays the next line of its group when a Player-tagged collider enters the trigger (leaves it,
+ * with playOn EXIT), then deactivates its object so it fires once.
  */
 using UnityEngine;
 
@@ -23,7 +23,16 @@ public class PlaybackOnTrigger : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other)
 	{
-		if(other.CompareTag("Player"))
+		if(playOn == PlayON.ENTER && other.CompareTag("Player"))
+		{
+			AvatarPlayback.Instance.Play(msg.NextMessage());
+			gameObject.SetActive(false);
+		}
+	}
+	
+	void OnTriggerExit(Collider other)
+	{
+		if(playOn == PlayON.EXIT && other.CompareTag("Player"))
 		{
 			AvatarPlayback.Instance.Play(msg.NextMessage());
 			gameObject.SetActive(false);
