@@ -97,7 +97,7 @@ public class Acelerometer : AxisMethod
             for (int j = 0; j < 4; j++)
             {
                 string key = string.Format("AccelCalMatrix{0}{1}", i, j);
-                calibrationMatrix[i, j] = PlayerPrefs.GetFloat(key, 0.0f);
+                calibrationMatrix[i, j] = PlayerPrefs.GetFloat(key, i == j ? 1.0f : 0.0f);
            }
         }
     }

@@ -117,6 +117,12 @@ public class FlightTests
 		Assert.Equal(1, Count(h, calibrate));
 		Assert.True(Index(h, calibrate) < Index(h, "ui-button Pause.png"), "the HUD is away while calibrating");
 		Assert.True(Marker(Screens(h)[0])[0] < 400, "tilted right, the plane turned right");
+
+		// The wave mission has no calibration step: with none saved, tilting still steers.
+		h = new Host();
+		File.WriteAllText(h.Prefs, "optControl\t1\n");
+		h.Run("wait 1", "scene WaveMission", "wait 1", "tilt 0.3 -1 0", "wait 1", "screen");
+		Assert.Contains("sprite uv:35,36 344,401 130x130", h.Lines);
 	}
 
 	[Fact]
