@@ -503,7 +503,7 @@ public class WeaponsStore : MonoBehaviour
 	{
 		Player player = Player.Instance;
 				
-		if (player.Score == 50)
+		if (player.Score <= 50)
 		{
 			AirplaneStore.Instance.NotEnoughMoney();
 			return;
@@ -557,6 +557,11 @@ public class WeaponsStore : MonoBehaviour
 	
 	void WpnAdd()
 	{		
+		if(weapons[selectedIndx].amount >= weapons[selectedIndx].maxAmount || weapons[selectedIndx].price > Player.Instance.Score)
+		{
+			AirplaneStore.Instance.NotEnoughMoney();
+			return;
+		}
         weapons[selectedIndx].amount++;
 		
         Player.Instance.Score -= weapons[selectedIndx].price;

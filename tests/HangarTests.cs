@@ -126,7 +126,7 @@ public class HangarTests
 	public void Weapons_store_adds_removes_and_fills_rounds_up_to_the_limits_and_they_survive_a_restart()
 	{
 		Host h = Profile("pid0score\t5000").Run(Run(ToMap, ToStore, Buy, "wait 1", "screen", Add, "screen", Remove, "screen", "tap 260 537",
-			Add, "tap 978 299", "wait 0.5", "screen", "tap 978 299", "wait 0.5", Back, "wait 1", "screen", Back, "wait 0.5", Back, "wait 1"));
+			Add, "tap 978 299", "wait 0.5", "screen", Add, "tap 978 299", "wait 0.5", Back, "wait 1", "screen", Back, "wait 0.5", Back, "wait 1"));
 
 		List<List<string>> s = Screens(h);
 		// The free plane's slots start half full.
@@ -141,6 +141,8 @@ public class HangarTests
 			"ui-text \"04 / 04\" 606,488", "ui-text \"20 / 20\" 754,488", "ui-text \"$2,150.00\" 737,23" };
 		Assert.Subset(new HashSet<string>(s[3]), new HashSet<string>(full));
 		Assert.Equal(1, h.Lines.Count(l => l == "audio: play buy_all"));
+		// "+" on a full slot is refused (saved below: still full, the money kept).
+		Assert.Equal(1, h.Lines.Count(l => l == "audio: play error"));
 		// Back: the plane store, then the briefing, then the map.
 		Assert.Contains("ui-button select.png 409,629 205x92", s[4]);
 		Assert.True(h.Has("scene: MissionScreen"));
