@@ -32,7 +32,6 @@ public Rect rctField,rctLbl,rctBtn;
 //---------------------------------------------------------
 
 void Awake () {
-  Application.LoadLevel(level); 
 }
 
 void Start () {

@@ -109,10 +109,12 @@ public class ExtraScreenTests
 	}
 
 	[Fact]
-	public void Password_screen_loads_its_level_at_once()
+	public void Password_screen_keeps_its_level_behind_the_password()
 	{
-		Host h = new Host().Run("wait 1", "scene PasswordScreen", "frames 1", "screen");
+		Host h = new Host().Run("wait 1", "scene PasswordScreen", "frames 1", "screen",
+			"tap 511 365", "type abc", "tap 511 430", "wait 1", "screen", "tap 511 365", "type wingman", "tap 511 430", "frames 2");
 		Assert.Equal(new[] { "scene: PasswordScreen", "scene: TitleScreen" }, h.Lines.Where(l => l.StartsWith("scene: ")).Skip(2));
-		Assert.Contains("gui-password \"\" 358,346 307x46", h.Lines);
+		Assert.Equal(2, h.Lines.Count(l => l == "gui-password \"\" 358,346 307x46"));
+		Assert.True(h.Lines.IndexOf("scene: TitleScreen", 3) > h.Lines.LastIndexOf("gui-password \"\" 358,346 307x46"));
 	}
 }
