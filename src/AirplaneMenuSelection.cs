@@ -224,6 +224,7 @@ public class AirplaneMenuSelection : MonoBehaviour {
     
     public void Show()
     {
+        StopCoroutine("Hiding");
         horizontalLayout.hidden = false;
         
         Vector3 tmp = new Vector3(startPos.x,startPos.y, startPos.z);
@@ -249,7 +250,7 @@ public class AirplaneMenuSelection : MonoBehaviour {
     IEnumerator Hiding()
     {
         yield return new WaitForSeconds(animationTime);
-        horizontalLayout.hidden = false;
+        horizontalLayout.hidden = true;
     }
 
     public void AddCheckmark(int index)

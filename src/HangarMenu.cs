@@ -48,7 +48,7 @@ public class HangarMenu : MonoBehaviour
                 nextPos = planes[indexplane].transform.position.x - 1.0f;
 		lightObj.transform.position = planes[indexplane].transform.position;
 		}
-		else if(Input.GetButtonUp("leftMenu") && indexplane == 1)
+		else if(Input.GetButtonUp("leftMenu"))
 		{
 			indexplane--;
 			if(indexplane < 0)

@@ -63,10 +63,10 @@ public class ExtraScreenTests
 			"tap 1224 189", "type abc", "frames 1", "type 3", "tap 1342 198", "frames 1", "screen",
 			"tap 880 159", "tap 880 381", "frames 1", "screen",
 			"button rightMenu", "wait 1", "screen", "button rightMenu", "wait 1", "screen",
-			"button rightMenu", "button leftMenu", "wait 1", "screen", "button rightMenu", "button leftMenu", "wait 1", "screen");
+			"button leftMenu", "wait 1", "screen", "button rightMenu", "button rightMenu", "wait 1", "screen", "button leftMenu", "wait 1", "screen");
 		string[] screens = string.Join("\n", h.Lines).Split("gui-window");
-		Assert.Equal(9, screens.Length);
-		Assert.Equal(new[] { "Trainer", "Fighter", "Interceptor", "Trainer", "Trainer" },
+		Assert.Equal(10, screens.Length);
+		Assert.Equal(new[] { "Trainer", "Fighter", "Interceptor", "Fighter", "Trainer", "Interceptor" },
 			h.Lines.Where(l => l.StartsWith("mesh ")).Select(l => l.Split(' ')[1]).Skip(3));
 		Assert.Contains("\"Total for purchase: $850\"", screens[1]);
 		Assert.Contains("gui-textfield \"1\" 1075,286", screens[1]);
