@@ -53,6 +53,9 @@ public class CAmmoContainer {
 		s.price = this.price;
 		s.storeTexture = this.storeTexture;
 		s.usesCamera = this.usesCamera;
+		s.prefab = this.prefab;
+		s.cooldown = this.cooldown;
+		s.isMulti = this.isMulti;
 		return s;
 	}
 }

@@ -19,6 +19,8 @@ public class FadeInOut : MonoBehaviour
 		alpha = 1.0f;
 		if(fadeOnStart)
 			fadeIn();
+		else
+			enabled = false;
 	}
 	
 	//OnGUI is called for rendering and handling GUI events

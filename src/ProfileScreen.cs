@@ -119,12 +119,12 @@ public class ProfileScreen : MonoBehaviour {
 
 			// pinfos must already hold three entries, which is why Start and Show call
 			// LoadProfiles before SetupButtons.
-			pinfos[i].imageRct.x = btns[i].x + btns[i].x * imgProp.x;
+			pinfos[i].imageRct.x = btns[i].x + btns[i].width * imgProp.x;
 			pinfos[i].imageRct.y = btns[i].y + btns[i].height * imgProp.y; 
 			pinfos[i].imageRct.height = btns[i].height * imgProp.height; 
 			pinfos[i].imageRct.width = pinfos[i].imageRct.height; 
 
-			pinfos[i].textRct.x = btns[i].x + btns[i].x * textProp.x;
+			pinfos[i].textRct.x = btns[i].x + btns[i].width * textProp.x;
 			pinfos[i].textRct.y = btns[i].y + btns[i].height * textProp.y; 
 			pinfos[i].textRct.width = btns[i].height * textProp.width; 
 			pinfos[i].textRct.height = btns[i].height * textProp.height;

@@ -78,10 +78,10 @@ public static class TitleScene
 		p.btnAreaProp = Make.Pct(20, 12, 60, 60);
 		p.btnSpacing = 5;
 		// The delete square's x counts from the screen's edge in row widths, the image's and the
-		// caption's from the row's x in row x's (ProfileScreen.SetupButtons): 713, 220 and 362 px.
+		// caption's from the row's x in row widths (ProfileScreen.SetupButtons): 713, 220 and 362 px.
 		p.delBtnProp = Make.Pct(116, 20, 0, 60);
-		p.imgProp = new Rect(0.073f, 0.1f, 0, 0.8f);
-		p.textProp = new Rect(0.766f, 0.1f, 2.2f, 0.8f);
+		p.imgProp = new Rect(0.0243f, 0.1f, 0, 0.8f);
+		p.textProp = new Rect(0.2553f, 0.1f, 2.2f, 0.8f);
 		p.backBtnProp = Make.Pct(2, 2, 0, 10);
 		p.fontSizeProp = 0.035f;
 		p.loadFontProp = 0.04f;
