@@ -1,10 +1,11 @@
 /*
  * Defines one mission's settings and runs its enemy count and win checks. StartMission, after
- * timeToStart seconds when that is set, counts the enemies already tagged in the scene and
- * collects the ones that are mission targets. It then spawns each container's enemies one per
- * spawnInterval. Kills and destroyed targets are reported back, and unless waitForEventToEnd is
- * set the mission completes through GameController once kills reach the enemy total or no targets
- * remain. BriefingMessage holds a line of briefing text with a texture region.
+ * timeToStart seconds when that is set, counts the enemies already tagged in the scene and those
+ * its containers will spawn, and collects the ones that are mission targets. It then spawns each
+ * container's enemies one per spawnInterval. Kills and destroyed targets are reported back, and
+ * unless waitForEventToEnd is set the mission completes through GameController once kills reach
+ * the enemy total or no targets remain. BriefingMessage holds a line of briefing text with a
+ * texture region.
  */
 using UnityEngine;
 using System.Collections;
@@ -125,6 +126,14 @@ public partial class Mission : MonoBehaviour
             }
         }
 
+		// The enemies the containers will spawn count from the start, so kills cannot reach the
+		// total while some are still to come.
+		foreach (EnemyContainer enmCt in enemies)
+		{
+			if (enmCt.IsReady)
+				totalEnemies += enmCt.prefabs.Length;
+		}
+
 		StartCoroutine("InstantiateEnemies");
 	}
 
@@ -150,9 +159,6 @@ public partial class Mission : MonoBehaviour
                     DamageReceiver dr = go.GetComponent<DamageReceiver>();
                     if(dr.isMissionTarget)
 					    targets.Add(dr);
-					// Each spawn raises the total, so the win threshold grows while the spawning
-					// coroutine runs.
-					totalEnemies++;
 				}	
 			}
 		}

@@ -66,11 +66,11 @@ public class MissionRuleTests
 	[Fact]
 	public void Enemies_are_counted_after_the_start_delay_and_spawned_one_per_interval_and_kills_short_of_the_total_win_nothing()
 	{
-		// Mission4 starts 3 s in and spawns a fighter each 5 s: won at 3 s, the debrief 8 s later
-		// counts the two targets and the first fighter (without the delay, both fighters). A new
-		// player sees the ending first.
+		// Mission4 starts 3 s in and spawns a fighter each 5 s: won at 3 s, the debrief counts the
+		// two targets and both fighters still to come, so downing what is there cannot win early.
+		// A new player sees the ending first.
 		Host h = Fly("Mission4", "wait 3", "key F12", "wait 30", Proceed, "wait 8", "screen");
-		Assert.Contains(h.Lines, l => l.StartsWith("ui-text \"Enemies destroyed  0/3\""));
+		Assert.Contains(h.Lines, l => l.StartsWith("ui-text \"Enemies destroyed  0/4\""));
 
 		// Mission1: the machine gun downs the Fighter, one of two; the mission goes on until F12.
 		h = Fly("Mission1", "wait 2", "down 728 687", "wait 4", "up", "screen", "wait 6", "key F12", "wait 16", "screen");
