@@ -50,7 +50,7 @@ public class ArrowPointerController : MonoBehaviour {
         if (damages != null && damages.Count > 0)
         {
             d = damages[0];
-            target = d.gameObject.transform;
+            target = d != null ? d.gameObject.transform : null;
 
 	        for(int i = 0; i < damages.Count; i++)
             {
