@@ -1,8 +1,8 @@
 /*
  * Singleton that shows at most one enemy camera view at a time. Show is ignored while a view is
  * showing. Hide animates the current view off when given that same controller, and otherwise
- * deactivates the current view at once. Disable switches off whichever controller was last
- * current.
+ * deactivates the given controller's view at once, leaving the current one showing. Disable
+ * switches off whichever controller was last current.
  */
 using UnityEngine;
 
@@ -34,7 +34,7 @@ public class EnemyCameraControl : MonoBehaviour {
       current.AnimateCameraOff();
       showing = false;
     } else {
-      current.DeactivateCamera();
+      cont.DeactivateCamera();
     }
   }
   
