@@ -194,9 +194,11 @@ public class HUD : MonoBehaviour
         // StopCoroutine with a name stops only coroutines that were started by name, as these are.
         StopCoroutine("ShowMessage");
         StopCoroutine("ShowBlinkingMessage");
+        StopCoroutine("ShowConstantWarning");
         bgSprite.hidden  = true;
         planeSprite.hidden  = true;
         targetDestroyed.hidden = true;
+        warning.hidden = true;
         lifeText.hidden = true;
         if (tgtLifeShow) {
             tgtBg.hidden = true;
@@ -228,10 +230,14 @@ public class HUD : MonoBehaviour
     {
         if (constant || !this.enabled)
             return;
-        // A one-shot message in progress is hidden and its slot taken over. The constant flag
-        // turns repeat calls into no-ops until StopConstantWarning.
+        // A one-shot message in progress is stopped and hidden and its slot taken over. The
+        // constant flag turns repeat calls into no-ops until StopConstantWarning.
         if (showMessage)
+        {
+            StopCoroutine("ShowMessage");
+            StopCoroutine("ShowBlinkingMessage");
             currentSprite.hidden = true;
+        }
         showMessage = true;
         constant = true;
         currentSprite = warning;
