@@ -74,7 +74,7 @@ public class EnemyController : MonoBehaviour {
     // The rect is reused to place the name label above the frame's top, nudged right by 2% of
     // screen width.
     lifeRct.width = pixRect.width;
-    lifeRct.y = pixRect.y - lifeRct.y;
+    lifeRct.y = pixRect.y - lifeRct.height;
     lifeRct.x += pixRect.x;
     
     Rect curRct = lifeRct;
@@ -200,6 +200,7 @@ public class EnemyController : MonoBehaviour {
     // Removes the parent object from LockTarget's targets and turns the camera background red
     // before shaking it.
     LockTarget.Instance.RemoveTarget(transform.parent.gameObject);
+    camObj.camera.clearFlags = CameraClearFlags.SolidColor;
     camObj.camera.backgroundColor = Color.red;
     StartCoroutine(AfterDeathLock());
   }

@@ -46,7 +46,7 @@ public class WaveTests
 		List<List<string>> s = Screens(two);
 		Assert.Equal(3, Count(s[0], "ui-sprite target.png"));
 		Assert.Equal(4, Count(s[1], "ui-sprite target.png"));
-		Assert.Contains("ui-text \"Bomber\" 170,298", s[2]);
+		Assert.Contains("ui-text \"Bomber\" 170,288", s[2]);
 		Assert.DoesNotContain(s[2], l => l.Contains("MISSION FAILED"));
 		Assert.Contains("ui-text \"MISSION FAILED\" 512,384", s[3]);
 		Assert.DoesNotContain(two.Lines, l => l.StartsWith("ui-text \"0%\""));
