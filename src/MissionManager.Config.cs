@@ -3,14 +3,6 @@ using LitJson;
 using UnityEngine;
 
 
-public partial class Mission
-    {
-        public string objective;
-        public int index;
-        public List<CWeaponTarget> weaponCounters;
-    }
-
-
 public partial class MissionManager
 {
     public TextAsset missionConfig;

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+public partial class Mission
+    {
+        public string objective;
+        public int index;
+        public List<CWeaponTarget> weaponCounters;
+    }
