@@ -98,7 +98,7 @@ public class BriefingScreen : MonoBehaviour
 		
 		utxt.wrapMode = UITextLineWrapMode.MinimumLength;
 		
-		utxt.lineWrapWidth = (float)msgPosRct.width;
+		utxt.lineWrapWidth = msgPosRct.width;
 		msgTxt = utxt.addTextInstance(" teste ", (int)msgPosRct.x, (int)msgPosRct.y, msgPosRct.height * .0035f );
 		msgTxt.hidden = true;
 		

@@ -65,7 +65,7 @@ public class CustomDeath : MonoBehaviour {
       d.piece.rigidbody.AddRelativeForce(d.forceDir * (d.force + speed), ForceMode.Impulse);
     }
     
-    if((bool)flash) {
+    if(flash) {
       flash.Flash();
     }
     

@@ -35,7 +35,7 @@ public class EnemieBomb : MonoBehaviour {
     if(collision.gameObject.CompareTag(targetTag))
     {
       deffTgt.ApplyDamage(damage);
-      if((bool)flash) {
+      if(flash) {
         flash.Flash();
       }
       Instantiate(explosion, transform.position, transform.rotation);

@@ -12,7 +12,7 @@ public class TouchButtonManager : MonoBehaviour
 			if (instance == null)
 			{
 				GameObject go = new GameObject("_TouchButtonManager");
-				instance = go.AddComponent<TouchButtonManager>() as TouchButtonManager;
+				instance = go.AddComponent<TouchButtonManager>();
 			}
 			return instance;
 		}
@@ -39,7 +39,7 @@ public class TouchButtonManager : MonoBehaviour
 		{
 			for (int i = 0; i < buttons.Count; i ++)
 			{
-				(buttons[i] as TouchButton).CheckTouch(Input.GetTouch(0));
+				buttons[i].CheckTouch(Input.GetTouch(0));
 			}
 		}
 	}
@@ -48,7 +48,7 @@ public class TouchButtonManager : MonoBehaviour
 	{
 		for (int i = 0; i < buttons.Count; i ++)
 		{
-			GUI.DrawTexture((buttons[i] as TouchButton).rect, (buttons[i] as TouchButton).texture);
+			GUI.DrawTexture(buttons[i].rect, buttons[i].texture);
 		}
 	}
 }
