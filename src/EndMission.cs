@@ -357,7 +357,7 @@ public class EndMission : MonoBehaviour {
  	private void CalcScores()
 	{
 		Mission mission = MissionManager.Instance.CurrentMission;
-		ScoreManager entry = ScoreManager.Instance;
+		ScoreManager scoreManager = ScoreManager.Instance;
 		
 		MissionResult missionResult = Player.Instance.currentMission;
 		
@@ -378,15 +378,15 @@ public class EndMission : MonoBehaviour {
 		statsScores[0] = temp.ToString("C");
 		missionResult.enemiesDestroyed = (int)(100*mission.KillsProp);
 				
-		totalScoreEarned += entry.TotalMissionScore;
-		statsScores[1] = entry.TotalMissionScore.ToString("C");
+		totalScoreEarned += scoreManager.TotalMissionScore;
+		statsScores[1] = scoreManager.TotalMissionScore.ToString("C");
 		
-		temp = entry.MaxMultiplier;
+		temp = scoreManager.MaxMultiplier;
 		statsNames[2] += "  "+temp;
 		statsScores[2] = (killstreakBonus*temp).ToString("C");
 		totalScoreEarned += (killstreakBonus*temp);
 		
-		missionResult.killstreak = entry.MaxMultiplier;
+		missionResult.killstreak = scoreManager.MaxMultiplier;
 		
 		prop = AirplaneMotion.Instance.LifePercent;
 		float normZeroOne = AirplaneMotion.Instance.LifeNormalized;

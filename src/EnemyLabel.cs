@@ -303,10 +303,10 @@ public class EnemyLabel : MonoBehaviour
 				AirplaneCombat.Instance.CurrentMissile.targetType != TargetType.NONE) continue;
             // Distance is taken from this label's own transform, not from the airplane as in
             // ClosestEnemy. On a tie the first one found wins, which is the better-sorted one.
-            float dots = Vector3.Distance(this.transform.position, tgt.transform.position);
-            if (dots < this.closestDist)
+            float distance = Vector3.Distance(this.transform.position, tgt.transform.position);
+            if (distance < this.closestDist)
             {
-                this.closestDist = dots;
+                this.closestDist = distance;
                 currentTarget = tgt;
             }
         }

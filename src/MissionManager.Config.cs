@@ -26,9 +26,7 @@ public partial class MissionManager
 
     public Mission GetMissionByAlias(string alias)
     {
-        int _id = Player.Instance.GetMissionID(alias);
-        Mission _m = MissionManager.Instance.GetMissionByID(_id);
-        return _m;
+        return MissionManager.Instance.GetMissionByID(Player.Instance.GetMissionID(alias));
     }
 
     public CPlaneStore getPlaneStore(int index)
