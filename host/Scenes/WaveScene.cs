@@ -32,7 +32,6 @@ public static class WaveScene
 		hitable.hitParticle = hitParticle;
 
 		UIManager ui = UI();
-		UIToolkit text = ui.uiText;
 
 		Vector3 start = new Vector3(0, 500, 0);
 		GameObject mover = Mover(start);
@@ -90,7 +89,7 @@ public static class WaveScene
 		map.cullingMask = ~(1 << UILayer);
 		mapObj.AddComponent<MinimapCamera>();
 
-		OldHud(ui, text);
+		OldHud(ui);
 
 		Child("ArrowPointer", mover).AddComponent<ArrowPointerController>();
 		Combat();
@@ -129,7 +128,7 @@ public static class WaveScene
 
 	// The older HUD on the object the wave controller hides when it pauses, and the newer HUD its
 	// scripts lean on: its stick steers, its layers stay off.
-	static void OldHud(UIManager ui, UIToolkit text)
+	static void OldHud(UIManager ui)
 	{
 		GameObject hidden = Make.Obj("NewHudLayer");
 		hidden.SetActive(false);

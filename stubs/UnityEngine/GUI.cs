@@ -98,7 +98,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, string> controlNames = new Dictionary<string, string>();
 		static string typed;
 
-		class Candidate { public string id; public int depth, order; public bool text; public string name; }
+		class Candidate { public string id; public int depth, order; public bool text; }
 		static readonly List<Candidate> candidates = new List<Candidate>();
 
 		public static Color color = Color.white;

@@ -52,7 +52,7 @@ namespace UnityEngine
 				if (go.inScene && !go.destroyed && go.activeInHierarchy) Wake(go, false);
 		}
 
-		// Awake and OnEnable for the scripts of one object (not its children).
+		// Awake and OnEnable for the scripts of one object, and of its active children when asked.
 		static void Wake(GameObject go, bool children)
 		{
 			foreach (Component c in go.components.ToArray())
@@ -321,7 +321,6 @@ namespace UnityEngine
 		static string FirstFrame(Exception e)
 		{
 			string trace = e.StackTrace ?? "";
-			int at = trace.IndexOf(" in ");
 			string line = trace.Split('\n')[0].Trim();
 			return "(" + line + ")";
 		}
